@@ -1,0 +1,368 @@
+// Engine stand-in (UnityEngine): input, levels, plain physics, animation, audio, rendering state
+// and GUI, as the scripts use them. A plain stand-in that lets the game's scripts run; nothing is
+// simulated or drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum KeyCode { Escape }
+
+	public static class Input
+	{
+		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		internal static readonly HashSet<string> held = new HashSet<string>(), before = new HashSet<string>();
+
+		internal static void EndFrame()
+		{
+			before.Clear();
+			before.UnionWith(held);
+			GUILayout.clicked = null;
+		}
+
+		static bool Down(string name) { return held.Contains(name) && !before.Contains(name); }
+
+		public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
+		public static bool GetButtonDown(string buttonName) { return Down(buttonName); }
+		public static bool GetButtonUp(string buttonName) { return !held.Contains(buttonName) && before.Contains(buttonName); }
+		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
+		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
+		public static bool GetKeyDown(string name) { return Down(name); }
+		public static bool GetKeyDown(KeyCode key) { return Down(key.ToString().ToLowerInvariant()); }
+		public static bool GetMouseButton(int button) { return held.Contains("mouse " + button); }
+		public static bool GetMouseButtonDown(int button) { return Down("mouse " + button); }
+		public static bool anyKey { get { return held.Count > 0; } }
+		public static bool anyKeyDown { get { return held.Any(Down); } }
+	}
+
+	public static class Application
+	{
+		internal static string levelName;
+		internal static bool quit;
+
+		public static int loadedLevel { get; private set; }
+		public static string loadedLevelName { get { return levelName; } }
+
+		// Records the level and, at the end of the frame, removes every scene object that was not
+		// kept with DontDestroyOnLoad. Nothing is loaded in its place.
+		public static void LoadLevel(string name) { levelName = name; Scene.levelPending = true; }
+		public static void LoadLevel(int index) { loadedLevel = index; levelName = null; Scene.levelPending = true; }
+		public static void Quit() { quit = true; }
+	}
+
+	public static class Screen
+	{
+		public static bool lockCursor;
+		public static int width { get { return 1024; } }
+	}
+
+	public static class RenderSettings
+	{
+		public static bool fog;
+	}
+
+	public enum CollisionFlags { None = 0, Below = 4 }
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+	}
+
+	public struct ContactPoint
+	{
+		public Vector3 point;
+	}
+
+	public class Collision
+	{
+		public GameObject gameObject { get; }
+		public Transform transform { get { return gameObject.transform; } }
+		public ContactPoint[] contacts { get; }
+		// Host-only: the physics engine makes these.
+		public Collision(GameObject other, Vector3 point)
+		{
+			gameObject = other;
+			contacts = new[] { new ContactPoint { point = point } };
+		}
+	}
+
+	public class ControllerColliderHit
+	{
+		public Collider collider { get; }
+		public Transform transform { get { return collider.transform; } }
+		public Vector3 point { get; }
+		// Host-only: the physics engine makes these.
+		public ControllerColliderHit(Collider collider, Vector3 point)
+		{
+			this.collider = collider;
+			this.point = point;
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool isTrigger;
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+	}
+
+	// An axis-aligned box: its center and size, scaled, at its object's world position.
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = new Vector3(1, 1, 1);
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return new Bounds(transform.position + Vector3.Scale(s, center), new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)));
+			}
+		}
+	}
+
+	public class CharacterController : Collider
+	{
+		public float radius = 0.5f;
+		public float slopeLimit = 45;
+
+		// Moves by the motion; a downward move stops on the top of the first box below.
+		public CollisionFlags Move(Vector3 motion)
+		{
+			Vector3 p = transform.position;
+			Vector3 to = p + motion;
+			CollisionFlags flags = CollisionFlags.None;
+			if (motion.y < 0)
+				foreach (var box in Physics.Boxes().Where(b => !Physics.Ignored(this, b)))
+				{
+					Bounds b = box.bounds;
+					if (p.x < b.min.x || p.x > b.max.x || p.z < b.min.z || p.z > b.max.z || p.y < b.max.y - 1e-3f || to.y > b.max.y) continue;
+					to.y = b.max.y;
+					flags = CollisionFlags.Below;
+				}
+			transform.position = to;
+			return flags;
+		}
+	}
+
+	public static class Physics
+	{
+		internal static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+		internal static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+		internal static IEnumerable<BoxCollider> Boxes()
+		{
+			return Scene.objects.Where(g => g.InScene && g.Active).SelectMany(g => g.components.OfType<BoxCollider>()).Where(b => !b.destroyed && !b.isTrigger);
+		}
+
+		internal static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)) || ignored.Contains((b, a)); }
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
+		{
+			hitInfo = new RaycastHit { distance = float.MaxValue };
+			Vector3 d = direction.normalized;
+			foreach (var box in Boxes())
+			{
+				Bounds b = box.bounds;
+				float near = 0, far = distance;
+				Vector3 normal = Vector3.zero;
+				bool miss = false;
+				for (int axis = 0; axis < 3 && !miss; axis++)
+				{
+					float o = axis == 0 ? origin.x : axis == 1 ? origin.y : origin.z;
+					float v = axis == 0 ? d.x : axis == 1 ? d.y : d.z;
+					float lo = axis == 0 ? b.min.x : axis == 1 ? b.min.y : b.min.z;
+					float hi = axis == 0 ? b.max.x : axis == 1 ? b.max.y : b.max.z;
+					if (Math.Abs(v) < 1e-8f) { miss = o < lo || o > hi; continue; }
+					float t1 = (lo - o) / v, t2 = (hi - o) / v;
+					float sign = -Math.Sign(v);
+					if (t1 > t2) (t1, t2) = (t2, t1);
+					if (t1 >= near)
+					{
+						near = t1;
+						normal = new Vector3(axis == 0 ? sign : 0, axis == 1 ? sign : 0, axis == 2 ? sign : 0);
+					}
+					far = Math.Min(far, t2);
+					miss = near > far;
+				}
+				if (miss || near >= hitInfo.distance || normal == Vector3.zero) continue;
+				hitInfo = new RaycastHit { point = origin + d * near, normal = normal, distance = near, collider = box };
+			}
+			return hitInfo.collider != null;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+		{
+			return Raycast(origin, direction, out hitInfo, float.PositiveInfinity);
+		}
+
+		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
+		{
+			if (ignore) ignored.Add((collider1, collider2));
+			else { ignored.Remove((collider1, collider2)); ignored.Remove((collider2, collider1)); }
+		}
+		public static void IgnoreCollision(Collider collider1, Collider collider2) { IgnoreCollision(collider1, collider2, true); }
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+		{
+			if (ignore) ignoredLayers.Add((layer1, layer2)); else ignoredLayers.Remove((layer1, layer2));
+		}
+		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+	}
+
+	// Nothing is integrated: where a body would fly or land, the host moves it or zeroes it.
+	public class Rigidbody : Component
+	{
+		public bool isKinematic, freezeRotation;
+		public bool useGravity = true;
+		public Vector3 velocity, angularVelocity;
+
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+		public bool IsSleeping() { return velocity == Vector3.zero && angularVelocity == Vector3.zero; }
+		public void AddForce(Vector3 force) { velocity += force; }
+		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
+		public void AddTorque(Vector3 torque) { angularVelocity += torque; }
+		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z)); }
+	}
+
+	public class AnimationState
+	{
+		internal bool playing;
+		public float time;
+		public float length = 1;
+		public float speed = 1;
+		public int layer;
+	}
+
+	// A state per clip name, made on first use with a blank placeholder length of one second.
+	public class Animation : Behaviour
+	{
+		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		int syncedLayer;
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState();
+				return s;
+			}
+		}
+
+		public bool Play(string animation)
+		{
+			var s = this[animation];
+			if (!s.playing) { s.playing = true; s.time = 0; }
+			return true;
+		}
+		public void CrossFade(string animation) { Play(animation); }
+		public void Stop() { foreach (var s in states.Values) { s.playing = false; s.time = 0; } }
+		public void SyncLayer(int layer) { syncedLayer = layer; }
+		// Host-only: whether a clip is playing.
+		public bool IsPlaying(string name) { return this[name].playing; }
+
+		internal override void EngineTick()
+		{
+			if (!enabled) return;
+			foreach (var s in states.Values.Where(s => s.playing))
+			{
+				s.time += Time.deltaTime * s.speed;
+				if (s.time >= s.length) { s.playing = false; s.time = 0; }
+			}
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		// Host-only: a named placeholder clip.
+		public AudioClip(string name) { this.name = name; }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		internal static readonly List<AudioClip> played = new List<AudioClip>();
+		public AudioClip clip;
+		public float volume = 1;
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = true; PlayOneShot(clip); }
+		public void Stop() { isPlaying = false; }
+		public void PlayOneShot(AudioClip clip) { if (clip) played.Add(clip); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
+	}
+
+	public class Texture : Object { }
+	public class Texture2D : Texture { }
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public Vector2 offset;
+		public void SetTextureOffset(string propertyName, Vector2 offset) { this.offset = offset; }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material;
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class Light : Behaviour
+	{
+		public float intensity = 1;
+	}
+
+	public class Camera : Behaviour
+	{
+		// The enabled camera on the object tagged "MainCamera".
+		public static Camera main
+		{
+			get
+			{
+				return Scene.objects.Where(g => g.tag == "MainCamera" && g.InScene && g.Active)
+					.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
+			}
+		}
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+	}
+
+	public class GUIText : Behaviour
+	{
+		public string text = "";
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+	}
+
+	public class TextMesh : Component
+	{
+		public string text = "";
+	}
+
+	public static class GUI
+	{
+		public delegate void WindowFunction(int id);
+	}
+
+	public static class GUILayout
+	{
+		internal static string clicked;
+		public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text) { func(id); return screenRect; }
+		public static void BeginHorizontal() { }
+		public static void EndHorizontal() { }
+		// True in the frame in which the host clicks this label.
+		public static bool Button(string text) { return clicked == text; }
+	}
+}
