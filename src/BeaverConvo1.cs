@@ -177,7 +177,7 @@ public class BeaverConvo1 : MonoBehaviour
                     hasHeldConversation = true;
                     RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "frozen", false);
                     RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "frozen", false);
-                    UnityRuntimeServices.Invoke(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", new object[] { GameObject.Find("Bob").transform }, typeof(MonoBehaviour));
+                    RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", GameObject.Find("Bob").transform);
                 }
             }
         }

@@ -89,7 +89,7 @@ public class BeaverTrigger : MonoBehaviour
 		
 		((playerScript)GameObject.Find("Bob").GetComponent("playerScript")).frozen = false;
 		((cameraScript)GameObject.Find("Main Camera").GetComponent("cameraScript")).frozen = false;
-		((cameraScript)GameObject.Find("Main Camera").GetComponent("cameraScript")).target(GameObject.Find("Bob").transform);
+		((cameraScript)GameObject.Find("Main Camera").GetComponent("cameraScript")).target = GameObject.Find("Bob").transform;
 	}
 	
 	public virtual void Main ()

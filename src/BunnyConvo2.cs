@@ -179,7 +179,7 @@ public class BunnyConvo2 : MonoBehaviour
                 }
                 // More prompts remain: show the next one straight away and leave it swinging in
                 // without waiting for input.
-                if (numAdvances < Extensions.get_length((Array) targets))
+                if (numAdvances < Extensions.get_length((System.Array) targets))
                 {
                     nextPrompt = false;
                     displayNextTextPrompt(targets[numAdvances]);
@@ -207,14 +207,14 @@ public class BunnyConvo2 : MonoBehaviour
     {
         // Uses <= so one more press is accepted after the last prompt is shown; that press hides
         // it and ends the talk.
-        if (numAdvances <= Extensions.get_length((Array) targets) && nextPrompt)
+        if (numAdvances <= Extensions.get_length((System.Array) targets) && nextPrompt)
             if (Input.GetButtonDown("InteractOne") || numAdvances == 0)
             {
                 // The first prompt shows without a press; later presses only start hiding the
                 // current one, and movePromptDown shows the next.
                 if (numAdvances != 0)
                     hidePrompt = true;
-                else if (numAdvances < Extensions.get_length((Array) targets))
+                else if (numAdvances < Extensions.get_length((System.Array) targets))
                 {
                     displayNextTextPrompt(targets[numAdvances]);
                     numAdvances = checked(numAdvances + 1);
@@ -223,7 +223,7 @@ public class BunnyConvo2 : MonoBehaviour
                 nextPrompt = false;
                 // When no prompts remain, flag the current one to hide once this swing-in settles,
                 // since nextPrompt stays false.
-                if (numAdvances >= Extensions.get_length((Array) targets))
+                if (numAdvances >= Extensions.get_length((System.Array) targets))
                 {
                     hidePrompt = true;
                     stopRotation = false;

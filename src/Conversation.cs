@@ -172,7 +172,7 @@ public class Conversation : MonoBehaviour
                     hasHeldConversation = true;
                     RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "frozen", false);
                     RuntimeServices.SetProperty(Camera.main.GetComponent("cameraScript"), "frozen", false);
-                    UnityRuntimeServices.Invoke(Camera.main.GetComponent("cameraScript"), "target", new object[] { GameObject.Find("Bob").transform }, typeof(MonoBehaviour));
+                    RuntimeServices.SetProperty(Camera.main.GetComponent("cameraScript"), "target", GameObject.Find("Bob").transform);
                 }
             }
         }

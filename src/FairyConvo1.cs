@@ -231,7 +231,7 @@ public class FairyConvo1 : MonoBehaviour
 			hasHeldConversation = true;
 			RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "frozen", false);
 			RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "frozen", false);
-			UnityRuntimeServices.Invoke(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", new object[] { GameObject.Find("Bob").transform }, typeof(MonoBehaviour));
+			RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", GameObject.Find("Bob").transform);
 			RuntimeServices.SetProperty(GameObject.Find("box_dice2").GetComponent("MeshRenderer"), "enabled", true);
 			UnityRuntimeServices.Invoke(GameObject.Find("Bob").GetComponent("playerScript"), "pickupBox", new object[] { GameObject.Find("YourDiceBox").transform }, typeof(MonoBehaviour));
 			RuntimeServices.SetProperty(((Component)((Component)transform)).GetComponent("CharPop"), "disabled", true);

@@ -188,7 +188,7 @@ public class FairyConvo2 : MonoBehaviour
 				hasHeldConversation = true;
 				RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "frozen", false);
 				RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "frozen", false);
-				UnityRuntimeServices.Invoke(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", new object[] { GameObject.Find("Bob").transform }, typeof(MonoBehaviour));
+				RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", GameObject.Find("Bob").transform);
 				RuntimeServices.SetProperty(((Component)transform).GetComponent("CharPop"), "disabled", true);
 			}
 		}

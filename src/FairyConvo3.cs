@@ -174,7 +174,7 @@ public class FairyConvo3 : MonoBehaviour
                     RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "frozen", false);
                     RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "convoLocked", false);
                     RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "frozen", false);
-                    UnityRuntimeServices.Invoke(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", new object[] { GameObject.Find("Bob").transform }, typeof(MonoBehaviour));
+                    RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", GameObject.Find("Bob").transform);
                     RuntimeServices.SetProperty(GameObject.Find("BigAssSword").GetComponent("RaiseSword"), "raising", true);
                     RuntimeServices.SetProperty(GameObject.Find("sword_item").GetComponent("RaiseSword"), "raising", true);
                 }

@@ -30,9 +30,9 @@ if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeService
 		hasBeenThrown = true;
 		throwHelp = false;
 		GameObject.Find("Main Camera").transform.position = GameObject.Find("YourDiceBoxTarget").transform.position;
-		UnityScript.Lang.UnityRuntimeServices.Invoke(
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(
 			GameObject.Find("Main Camera").GetComponent("cameraScript"),
-			 "target", new object[] { GameObject.Find("YourDiceBoxTarget").transform }, typeof(MonoBehaviour));
+			 "target", GameObject.Find("YourDiceBoxTarget").transform);
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "targetHeight", 3);
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "targetDistance", -4);
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "frozen", true);
@@ -110,8 +110,8 @@ switch (flipValue)
 	yield return new WaitForSeconds(.5f);
 	if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("TalkingRabbit").GetComponent("FairyConvo2"), "hasHeldConversation")) && !insideQueue)
 	{
-		UnityScript.Lang.UnityRuntimeServices.Invoke(
-		GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", new object[] { GameObject.Find("Bob").transform }, typeof(MonoBehaviour));
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(
+		GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", GameObject.Find("Bob").transform);
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "frozen", false);
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "frozen", false);
 	}
@@ -121,8 +121,8 @@ switch (flipValue)
 	if (insideQueue)
 	{
 		yield return new WaitForSeconds(1);
-		UnityScript.Lang.UnityRuntimeServices.Invoke(
-		GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", new object[] { GameObject.Find("Bob").transform }, typeof(MonoBehaviour));
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(
+		GameObject.Find("Main Camera").GetComponent("cameraScript"), "target", GameObject.Find("Bob").transform);
 		GameObject.Find("Main Camera").transform.position = (Vector3) UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target"), "position") + (-4 * (Vector3) UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "target"), "forward"));
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Main Camera").GetComponent("cameraScript"), "frozen", false);
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "frozen", false);

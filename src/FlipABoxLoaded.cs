@@ -43,9 +43,9 @@ if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeService
 	Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("YourDiceBox").GetComponent("FlipABox"), "hasBeenThrown", true);
 	Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("YourDiceBox").GetComponent("FlipABox"), "insideQueue", true);
 	GameObject.Find("Main Camera").transform.position = GameObject.Find("YourDiceBoxTarget").transform.position;
-		UnityScript.Lang.UnityRuntimeServices.Invoke(
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(
 			GameObject.Find("Main Camera").GetComponent("cameraScript"),
-			 "target", new object[] { GameObject.Find("YourDiceBoxTarget").transform }, typeof(MonoBehaviour));
+			 "target", GameObject.Find("YourDiceBoxTarget").transform);
 	Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Explosion2").GetComponent("ParticleEmitter"), "emit", true);
 	yield return new WaitForSeconds(.5f);
 	Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.Find("Explosion2").GetComponent("ParticleEmitter"), "emit", false);

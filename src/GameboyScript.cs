@@ -244,7 +244,7 @@ public class GameboyScript : MonoBehaviour
                     return;
                 }
                 else if (Input.GetButton("InteractOne"))
-                    player.transform.GetComponent<playerScript>().pickupItem(transform);
+                    player.transform.GetComponent<playerScript>().StartCoroutine(player.transform.GetComponent<playerScript>().pickupItem(transform));
             }
 
 

@@ -157,7 +157,7 @@ public class OctoConvo1 : MonoBehaviour
                     hasHeldConversation = true;
                     RuntimeServices.SetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "frozen", false);
                     RuntimeServices.SetProperty(((Component)Camera.main).GetComponent("cameraScript"), "frozen", false);
-                    UnityRuntimeServices.Invoke(((Component)Camera.main).GetComponent("cameraScript"), "target", new object[] { GameObject.Find("Bob").transform }, typeof(MonoBehaviour));
+                    RuntimeServices.SetProperty(((Component)Camera.main).GetComponent("cameraScript"), "target", GameObject.Find("Bob").transform);
                     RuntimeServices.SetProperty(GameObject.Find("Spotlight2").GetComponent("SpotlightControl"), "start", true);
                 }
             }

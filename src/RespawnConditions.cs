@@ -90,7 +90,7 @@ public class RespawnConditions : MonoBehaviour
         }
         // Passing false turns collision back on between Bob and the collider stored in toIgnore.
         Physics.IgnoreCollision(GameObject.Find("Bob").transform.collider, (Collider) toIgnore, false);
-        UnityScript.Lang.UnityRuntimeServices.Invoke(GameObject.Find("Bob").GetComponent("Player Sounds"), "leave", new object[0], typeof( MonoBehaviour));
+        UnityScript.Lang.UnityRuntimeServices.Invoke(GameObject.Find("Bob").GetComponent("aq"), "leave", new object[0], typeof( MonoBehaviour));
         // The light is switched off only when no boxes remain after the pop.
         if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "boxList"), "length"), 0) && ((bool) (UnityEngine.Object) GameObject.Find("Gameboy Light"))) {
             (GameObject.Find("Gameboy Light") as GameObject).light.intensity = (float) 0;

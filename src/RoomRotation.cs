@@ -98,9 +98,9 @@ public class RoomRotation : MonoBehaviour
     {
         for ( int i = 0; i < syncArray.length; i++ )
         {
-            // Each syncArray entry must have a ThirdPersonController exposing a gravity member;
+            // Each syncArray entry must have a playerScript exposing a gravity member;
             // the call is resolved late, so a mismatch fails only when it runs.
-            Boo.Lang.Runtime.RuntimeServices.SetProperty(Boo.Lang.Runtime.RuntimeServices.Invoke(syncArray[i], "GetComponent", new object[] { "ThirdPersonController" }), "gravity", 0);
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(Boo.Lang.Runtime.RuntimeServices.Invoke(syncArray[i], "GetComponent", new object[] { "playerScript" }), "gravity", 0);
         }
     }
     
@@ -108,7 +108,7 @@ public class RoomRotation : MonoBehaviour
     {
         for ( int i = 0; i < syncArray.length; i++ )
         {
-            Boo.Lang.Runtime.RuntimeServices.SetProperty(Boo.Lang.Runtime.RuntimeServices.Invoke(syncArray[i], "GetComponent", new object[] { "ThirdPersonController" }), "gravity", 20);
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(Boo.Lang.Runtime.RuntimeServices.Invoke(syncArray[i], "GetComponent", new object[] { "playerScript" }), "gravity", 20);
         }
     }
     

@@ -61,6 +61,8 @@ public class aq : MonoBehaviour
 
 	public AudioClip enteringBox;
 
+	public AudioClip jump;
+
 	private bool enteredBox;
 
 	public Array soundsLul;

@@ -71,7 +71,7 @@ public class playerScript : UnityEngine.MonoBehaviour
 
     public bool holdingItem;
 
-    public object heldItem;
+    public UnityEngine.Transform heldItem;
 
     public bool grounded;
 
@@ -817,7 +817,7 @@ public class playerScript : UnityEngine.MonoBehaviour
                 this.transform.Find("bodyCtrl").transform.Find("hip").renderer.material = this
                     .baseMaterial;
             }
-            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityEngine.GameObject.Find("Bob").GetComponent("Player Sounds"),
+            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityEngine.GameObject.Find("Bob").GetComponent("aq"),
                 "changeDefault", new object[] { UnityScript.Lang.UnityRuntimeServices.GetProperty(
                     hit.gameObject.GetComponent("BoxProperties"), "boxType") }, typeof(UnityEngine.MonoBehaviour));
             if (UnityEngine.GameObject.Find("Main Camera").audio.isPlaying)
@@ -925,7 +925,7 @@ public class playerScript : UnityEngine.MonoBehaviour
             // player started with.
             this._myTransform.parent = (UnityEngine.Transform)this.lastParent[this.lastParent.length - 1];
             this.lastParent.pop();
-            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityEngine.GameObject.Find("Bob").GetComponent("Player Sounds"),
+            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityEngine.GameObject.Find("Bob").GetComponent("aq"),
                 "leave", new object[0], typeof(UnityEngine.MonoBehaviour));
             if (!UnityEngine.GameObject.Find("Main Camera").audio.isPlaying)
             {
@@ -1156,7 +1156,7 @@ public class playerScript : UnityEngine.MonoBehaviour
                     this.boxExiting = false;
                     this.frozen = false;
                     UnityEngine.GameObject.Find("Main Camera").audio.PlayOneShot((UnityEngine.AudioClip)UnityScript.Lang
-                            .UnityRuntimeServices.GetProperty(UnityEngine.GameObject.Find("Bob").GetComponent("Player Sounds"), "jump"));
+                            .UnityRuntimeServices.GetProperty(UnityEngine.GameObject.Find("Bob").GetComponent("aq"), "jump"));
                 }
             }
             if ((this.enteringBox && !this.convoLocked))
@@ -1220,7 +1220,7 @@ public class playerScript : UnityEngine.MonoBehaviour
                     this.frozen = false;
                     this.fallingIntoBox = false;
                     UnityEngine.GameObject.Find("Main Camera").audio.PlayOneShot((UnityEngine.AudioClip)UnityScript.Lang
-                            .UnityRuntimeServices.GetProperty(UnityEngine.GameObject.Find("Bob").GetComponent("Player Sounds"), "jump"));
+                            .UnityRuntimeServices.GetProperty(UnityEngine.GameObject.Find("Bob").GetComponent("aq"), "jump"));
                 }
             }
             if ((this.throwAnimation && !this.convoLocked))
