@@ -1,0 +1,24 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The stand-in scene is static: the tests run one at a time, each from an empty scene.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class SceneTest : IDisposable
+{
+	protected SceneTest() { Host.Clear(); }
+
+	// A script that throws during a frame fails the test that drove it.
+	public void Dispose() { Assert.Empty(Host.Errors.Select(e => e.Message)); }
+
+	protected static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
+	{
+		return Example.Make(name, parent, x, y, z);
+	}
+
+	protected static T Add<T>(GameObject go, Action<T> set = null) where T : Component { return Example.Add(go, set); }
+
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+}
