@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,10 +9,22 @@ using Xunit;
 
 public abstract class SceneTest : IDisposable
 {
-	protected SceneTest() { Host.Clear(); }
+	readonly TextWriter console = Console.Out;
+	// What the scripts print.
+	protected readonly StringWriter Output = new StringWriter();
+
+	protected SceneTest()
+	{
+		Host.Clear();
+		Console.SetOut(Output);
+	}
 
 	// A script that throws during a frame fails the test that drove it.
-	public void Dispose() { Assert.Empty(Host.Errors.Select(e => e.Message)); }
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Assert.Empty(Host.Errors.Select(e => e.ToString()));
+	}
 
 	protected static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
 	{
