@@ -108,7 +108,7 @@ namespace UnityEngine
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
-	// An axis-aligned box: its center and size, scaled, at its object's world position.
+	// A box: its center and size, scaled, at its object's world position, turned with it.
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
@@ -128,22 +128,16 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public float slopeLimit = 45;
 
-		// Moves by the motion; a downward move stops on the top of the first box below.
+		// Moves by the motion; a downward move stops on the first box below.
 		public CollisionFlags Move(Vector3 motion)
 		{
-			Vector3 p = transform.position;
-			Vector3 to = p + motion;
-			CollisionFlags flags = CollisionFlags.None;
-			if (motion.y < 0)
-				foreach (var box in Physics.Boxes().Where(b => !Physics.Ignored(this, b)))
-				{
-					Bounds b = box.bounds;
-					if (p.x < b.min.x || p.x > b.max.x || p.z < b.min.z || p.z > b.max.z || p.y < b.max.y - 1e-3f || to.y > b.max.y) continue;
-					to.y = b.max.y;
-					flags = CollisionFlags.Below;
-				}
+			Vector3 to = transform.position + motion;
+			RaycastHit hit;
 			transform.position = to;
-			return flags;
+			if (motion.y >= 0 || !Physics.Cast(new Vector3(to.x, to.y - motion.y, to.z), -Vector3.up, out hit, -motion.y, b => !Physics.Ignored(this, b)))
+				return CollisionFlags.None;
+			transform.position = hit.point;
+			return CollisionFlags.Below;
 		}
 	}
 
@@ -161,23 +155,31 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
+			return Cast(origin, direction, out hitInfo, distance, b => true);
+		}
+
+		// Tests each box in its own frame, so a turned box makes a slope. A ray that starts on a
+		// face hits it.
+		internal static bool Cast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, Func<BoxCollider, bool> which)
+		{
 			hitInfo = new RaycastHit { distance = float.MaxValue };
 			Vector3 d = direction.normalized;
-			foreach (var box in Boxes())
+			foreach (var box in Boxes().Where(which))
 			{
+				Quaternion turn = box.transform.rotation, back = Quaternion.Inverse(turn);
 				Bounds b = box.bounds;
-				float near = 0, far = distance;
+				Vector3 o = back * (origin - b.center), v = back * d, half = b.size / 2;
+				float near = -1e-3f, far = distance;
 				Vector3 normal = Vector3.zero;
 				bool miss = false;
 				for (int axis = 0; axis < 3 && !miss; axis++)
 				{
-					float o = axis == 0 ? origin.x : axis == 1 ? origin.y : origin.z;
-					float v = axis == 0 ? d.x : axis == 1 ? d.y : d.z;
-					float lo = axis == 0 ? b.min.x : axis == 1 ? b.min.y : b.min.z;
-					float hi = axis == 0 ? b.max.x : axis == 1 ? b.max.y : b.max.z;
-					if (Math.Abs(v) < 1e-8f) { miss = o < lo || o > hi; continue; }
-					float t1 = (lo - o) / v, t2 = (hi - o) / v;
-					float sign = -Math.Sign(v);
+					float oa = axis == 0 ? o.x : axis == 1 ? o.y : o.z;
+					float va = axis == 0 ? v.x : axis == 1 ? v.y : v.z;
+					float h = axis == 0 ? half.x : axis == 1 ? half.y : half.z;
+					if (Math.Abs(va) < 1e-6f) { miss = oa < -h || oa > h; continue; }
+					float t1 = (-h - oa) / va, t2 = (h - oa) / va;
+					float sign = -Math.Sign(va);
 					if (t1 > t2) (t1, t2) = (t2, t1);
 					if (t1 >= near)
 					{
@@ -187,8 +189,9 @@ namespace UnityEngine
 					far = Math.Min(far, t2);
 					miss = near > far;
 				}
+				near = Math.Max(near, 0);
 				if (miss || near >= hitInfo.distance || normal == Vector3.zero) continue;
-				hitInfo = new RaycastHit { point = origin + d * near, normal = normal, distance = near, collider = box };
+				hitInfo = new RaycastHit { point = origin + d * near, normal = turn * normal, distance = near, collider = box };
 			}
 			return hitInfo.collider != null;
 		}
