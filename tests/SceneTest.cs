@@ -23,7 +23,7 @@ public abstract class SceneTest : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
-		Assert.Empty(Host.Errors.Select(e => e.ToString()));
+		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 	}
 
 	protected static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)

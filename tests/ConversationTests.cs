@@ -1,0 +1,292 @@
+using System;
+using System.Linq;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using Xunit;
+
+// Part C: pop-up characters and their talks, in the example's scene with Bob at the origin.
+public class ConversationTests : SceneTest
+{
+	readonly playerScript player;
+	readonly cameraScript camera;
+
+	public ConversationTests()
+	{
+		Example.BuildScene();
+		player = Find("Bob").GetComponent<playerScript>();
+		camera = Find("Main Camera").GetComponent<cameraScript>();
+		Find("Box").transform.position = new Vector3(0, 0.5f, -20);
+	}
+
+	static GameObject Character(string name, float z = 4)
+	{
+		var character = Make(name, null, 0, 0, z);
+		Add<BoxCollider>(character, b => { b.isTrigger = true; b.size = new Vector3(1, 2, 1); });
+		Make("CameraTarget", character.transform, 0, 1, 0);
+		return character;
+	}
+
+	static T Talker<T>(GameObject character, int panels = 2) where T : MonoBehaviour
+	{
+		var targets = Enumerable.Range(1, panels).Select(i => {
+			var panel = Host.Prefab(Make(typeof(T).Name + " panel " + i));
+			Add<BoxCollider>(panel);
+			return panel.transform;
+		}).ToArray();
+		return Add<T>(character, t => RuntimeServices.SetProperty(t, "targets", targets));
+	}
+
+	static bool Is(object script, string flag) { return RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(script, flag)); }
+
+	// Steps the talk, pressing InteractOne whenever its panel has settled, until it is over.
+	void Talk(MonoBehaviour talk, Func<bool> over = null)
+	{
+		over = over ?? (() => Is(talk, "hasHeldConversation"));
+		for (int i = 0; i < 3000 && !over(); i++)
+		{
+			if (Is(talk, "nextPrompt") && Is(talk, "stopRotation")) Host.Press("InteractOne");
+			else Host.Step();
+			if (Is(talk, "frozen") && !over()) Assert.True(camera.frozen);
+		}
+		Assert.True(over());
+		Assert.DoesNotContain(Host.Objects, g => g.name.Contains(" panel "));
+	}
+
+	void Released()
+	{
+		Assert.False(player.frozen);
+		Assert.False(camera.frozen);
+		Assert.Same(Find("Bob").transform, camera.target);
+	}
+
+	static Transform PanelShown() { return Host.Objects.FirstOrDefault(g => g.name.Contains(" panel "))?.transform; }
+
+	[Fact]
+	public void CharPopRisesWhenBobComesNearAndFoldsWhenHeLeaves()
+	{
+		var pop = Add<CharPop>(Character("Bear", 10));
+		Host.Step(30);
+		Assert.Equal("down", pop.state);
+		var bob = Find("Bob").transform;
+		bob.position = new Vector3(0, 0, 5);
+		Assert.True(Host.StepUntil(() => pop.state == "up", 200));
+		bob.position = Vector3.zero;
+		Host.Step();
+		Assert.Equal("up", pop.state);
+		Assert.True(Host.StepUntil(() => pop.state == "down", 200));
+	}
+
+	[Fact]
+	public void CharStayPoppedStaysUpAndTurnsTheBoulderRabbit()
+	{
+		var turn = Add<TurnToFace>(Make("BoulderRabbit", null, 5, 0, 5), t => t.enabled = false);
+		var pop = Add<CharStayPopped>(Character("Rabbit"));
+		Assert.True(Host.StepUntil(() => pop.state == "up", 200));
+		Assert.True(turn.enabled);
+		Find("Bob").transform.position = new Vector3(0, 0, -15);
+		Host.Step(100);
+		Assert.Equal("up", pop.state);
+		var bob = Find("Bob").transform;
+		Assert.Equal(0, Vector3.Angle(turn.transform.forward, bob.position - turn.transform.position), 1);
+	}
+
+	[Fact]
+	public void CharStayPopped2WaitsForBobToEnterTheTutorialTrigger()
+	{
+		var controller = Add<TutorialBunnyController>(Make("BunnyController"));
+		var bunny = Character("Bunny");
+		Add<AudioSource>(bunny, a => a.enabled = false);
+		var turn = Add<TurnToFace>(bunny, t => t.enabled = false);
+		var pop = Add<CharStayPopped2>(bunny);
+		Host.Step(50);
+		Assert.Equal("down", pop.state);
+		controller.SendMessage("OnTriggerEnter", Find("Bob").collider);
+		Assert.True(Host.StepUntil(() => pop.state == "up", 200));
+		Assert.True(bunny.audio.enabled);
+		Assert.True(turn.enabled);
+	}
+
+	[Fact]
+	public void ConversationFreezesBobSwapsPanelsOnInteractAndReleasesHimAfterTheLast()
+	{
+		var character = Character("Bunny");
+		Add<CharPop>(character);
+		var talk = Talker<Conversation>(character);
+		Assert.True(Host.StepUntil(() => PanelShown(), 200));
+		Assert.True(player.frozen);
+		Assert.Same(character.transform.Find("CameraTarget"), camera.target);
+		// An advance is refused until the panel has settled.
+		Host.Press("InteractOne");
+		Assert.False(talk.hidePrompt);
+		Assert.Equal("Conversation panel 1(Clone)", PanelShown().name);
+		Talk(talk);
+		Released();
+		Assert.Equal(2, talk.numAdvances);
+		// A finished conversation never starts again.
+		Host.Step(100);
+		Assert.False(player.frozen);
+		Assert.Null(PanelShown());
+	}
+
+	[Fact]
+	public void BearTalksWhenBobIsNear()
+	{
+		var talk = Talker<BearConvo>(Character("Bear"), 3);
+		Talk(talk);
+		Released();
+		Assert.Equal(3, talk.numAdvances);
+	}
+
+	[Fact]
+	public void BeastTalksOnlyOnceStarted()
+	{
+		var character = Character("Beast");
+		var talk = Talker<BeastConvo>(character);
+		Host.Step(50);
+		Assert.False(player.frozen);
+		character.SendMessage("startConversation", null);
+		Talk(talk, () => !talk.canStart);
+		Released();
+	}
+
+	[Fact]
+	public void BeaverTalks()
+	{
+		var talk = Talker<BeaverConvo1>(Character("Beaver"));
+		Talk(talk);
+		Released();
+	}
+
+	[Fact]
+	public void BunnyTalkEndsByShowingTheBearRabbit()
+	{
+		Make("BearPop");
+		var rabbit = Make("BearRabbit");
+		Add<MeshRenderer>(rabbit, r => r.enabled = false);
+		Add<AudioSource>(rabbit, a => a.enabled = false);
+		Add<TurnToFace>(Make("BoulderRabbit"));
+		var character = Character("Bunny");
+		Add<CharStayPopped>(character);
+		var talk = Talker<BunnyConvo2>(character);
+		Talk(talk);
+		Released();
+		Host.Step();
+		Assert.Null(Find("BearPop"));
+		Assert.True(rabbit.renderer.enabled);
+		Assert.True(rabbit.audio.enabled);
+	}
+
+	[Fact]
+	public void FairyTalkRevealsTheDiceBoxAndHandsBobHisOwn()
+	{
+		var fairyBox = Make("FairyDiceBox", null, 2, 0.5f, 4);
+		Add<Rigidbody>(fairyBox);
+		Add<MeshRenderer>(Make("box_dice_one", fairyBox.transform), r => r.enabled = false);
+		Make("FairyDiceBoxTarget");
+		Add<ParticleEmitter>(Make("Explosion"), e => e.emit = false);
+		var yourBox = Make("YourDiceBox", null, 0, 0.5f, 1);
+		Add<Rigidbody>(yourBox);
+		Add<BoxCollider>(yourBox);
+		Add<BoxProperties>(yourBox, b => { b.enterable = false; b.noPrompts = true; });
+		Add<MeshRenderer>(Make("box_dice2", yourBox.transform), r => r.enabled = false);
+		var character = Character("Fairy");
+		Add<CharPop>(character);
+		var talk = Talker<FairyConvo1>(character, 3);
+		Assert.True(Host.StepUntil(() => talk.paused, 1000) || Talk2(talk));
+		Assert.True(Find("box_dice_one").renderer.enabled);
+		Assert.Equal(200 * character.transform.forward, fairyBox.rigidbody.velocity);
+		Assert.Same(Find("FairyDiceBoxTarget").transform, camera.target);
+		Talk(talk);
+		Released();
+		Assert.True(Find("box_dice2").renderer.enabled);
+		Assert.Same(yourBox.transform, player.heldBox);
+		Assert.True(character.GetComponent<CharPop>().disabled);
+	}
+
+	// Presses through the talk until the dice box sequence pauses it.
+	bool Talk2(FairyConvo1 talk)
+	{
+		for (int i = 0; i < 3000 && !talk.paused; i++)
+			if (talk.nextPrompt && talk.stopRotation) Host.Press("InteractOne"); else Host.Step();
+		return talk.paused;
+	}
+
+	[Fact]
+	public void SecondFairyTalkWaitsUntilActived()
+	{
+		var character = Character("Fairy");
+		Add<CharPop>(character);
+		var talk = Talker<FairyConvo2>(character);
+		Host.Step(200);
+		Assert.False(player.frozen);
+		talk.actived = true;
+		Talk(talk);
+		Released();
+		Assert.True(character.GetComponent<CharPop>().disabled);
+	}
+
+	[Fact]
+	public void ThirdFairyTalkRaisesTheSwords()
+	{
+		Add<MeshRenderer>(Make("BigAssSword"));
+		var raise = Add<RaiseSword>(Find("BigAssSword"));
+		var item = Add<RaiseSword>(Make("sword_item"));
+		var character = Character("Fairy");
+		Add<CharPop>(character);
+		var talk = Talker<FairyConvo3>(character);
+		Host.Step(100);
+		Assert.False(player.frozen);
+		talk.actived = true;
+		Talk(talk);
+		Released();
+		Assert.False(player.convoLocked);
+		Assert.True(raise.raising);
+		Assert.True(item.raising);
+	}
+
+	[Fact]
+	public void OctopusTalkStartsTheSpotlight()
+	{
+		var spot = Add<SpotlightControl>(Make("Spotlight2"));
+		var character = Character("Octo");
+		Add<CharPop>(character);
+		Talk(Talker<OctoConvo1>(character));
+		Released();
+		Assert.True(spot.start);
+	}
+
+	[Fact]
+	public void SecondOctopusTalkNeedsTheFishAndLoadsTheNextLevel()
+	{
+		var character = Character("Octo");
+		Add<CharPop>(character);
+		var talk = Talker<OctoConvo2>(character);
+		talk.next_level = "Boss";
+		Host.Step(100);
+		Assert.False(player.frozen);
+		var fish = Make("Fish", null, 1, 0, 0);
+		Add<Rigidbody>(fish);
+		Add<BoxCollider>(fish, c => c.isTrigger = true);
+		player.StartCoroutine(player.pickupItem(fish.transform));
+		Talk(talk);
+		Assert.True(Host.StepUntil(() => Host.LoadedLevel == "Boss", 200));
+	}
+
+	[Fact]
+	public void RandomTalkRunsOnATimerOnceItsCharacterIsUp()
+	{
+		var controller = Add<TutorialBunnyController>(Make("BunnyController"));
+		var character = Character("Bunny");
+		Add<AudioSource>(character);
+		Add<TurnToFace>(character);
+		Add<CharStayPopped2>(character);
+		var talk = Talker<RandomConvo>(character);
+		Host.Step(100);
+		Assert.Equal(0, talk.numAdvances);
+		controller.shouldPop = true;
+		Assert.True(Host.StepUntil(() => talk.hasHeldConvo, 2000));
+		Assert.Equal(2, talk.numAdvances);
+		Assert.False(player.frozen);
+	}
+}
