@@ -289,4 +289,38 @@ public class ConversationTests : SceneTest
 		Assert.Equal(2, talk.numAdvances);
 		Assert.False(player.frozen);
 	}
+
+	[Fact]
+	public void BeaverFightEndsInTheSlashTheSplitHalvesAndTheRaisedTrapdoor()
+	{
+		var beaver = Character("Beaver");
+		Add<BeaverTrigger>(beaver);
+		var top = Add<Rigidbody>(Make("beaver_top_half", beaver.transform, 0, 1, 0), r => r.isKinematic = true);
+		var bottom = Add<Rigidbody>(Make("beaver_bottom_half", beaver.transform), r => r.isKinematic = true);
+		var slide = Add<BeaverSlashSlide>(bottom.gameObject, s => s.enabled = false);
+		Make("BeaverSword", null, -10, 4, -7).transform.rotation = Quaternion.Euler(0, 180, 0);
+		Make("trapDoor");
+		var hinge = Make("trapdoorhinge");
+		var raise = Add<RaiseTrapDoor>(hinge);
+		var handle = Add<Renderer>(Make("trapDoorHandle"));
+		var indicator = Add<ParticleEmitter>(Make("Indicator_End"), e => e.emit = false);
+		var talk = Talker<BeaverConvo3>(beaver);
+		Host.Step(50);
+		Assert.False(player.frozen);
+		talk.ending = true;
+		Talk(talk);
+		// The talk's end leaves Bob to the slash.
+		Assert.True(player.frozen);
+		Assert.True(Host.StepUntil(() => !player.frozen, 1000));
+		Released();
+		Assert.False(top.isKinematic);
+		Assert.False(bottom.isKinematic);
+		Assert.True(slide.enabled);
+		Assert.True(Host.StepUntil(() => !raise.raising, 1000));
+		Assert.True(hinge.transform.rotation.x <= -0.5f);
+		Assert.Same(hinge.transform, Find("trapDoor").transform.parent);
+		Assert.False(handle.enabled);
+		Assert.True(indicator.emit);
+		Assert.NotEqual(Vector3.zero, bottom.angularVelocity);
+	}
 }
