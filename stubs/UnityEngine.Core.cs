@@ -200,7 +200,7 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+		public Quaternion localRotation { get { return localRot; } set { localRot = Unit(value); } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
 		// Setting the parent keeps the world pose.
@@ -242,7 +242,14 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return par == null ? localRot : par.rotation * localRot; }
-			set { localRot = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
+			set { localRot = Unit(par == null ? value : Quaternion.Inverse(par.rotation) * value); }
+		}
+
+		// Rotations are kept at unit length, whatever is assigned.
+		static Quaternion Unit(Quaternion q)
+		{
+			double m = Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return m < 1e-6 ? Quaternion.identity : new Quaternion((float)(q.x / m), (float)(q.y / m), (float)(q.z / m), (float)(q.w / m));
 		}
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
