@@ -356,4 +356,145 @@ public class PuzzleTests : SceneTest
 		Assert.Equal(90, inside.transform.rotation.eulerAngles.z, 1);
 		Assert.Equal(20, player.gravity);
 	}
+
+	// The console box beside Bob and the game inside it, with what GameboyScript looks up.
+	GameboyScript Console()
+	{
+		Add<BoxProperties>(Make("Gameboy Box", null, 0, 0.5f, 2), b => { b.is_gameboy = true; b.enterable = false; b.targets = new[] { Host.Prefab(Make("Console Prompt")).transform }; });
+		Make("Gameboy Target");
+		Make("Gameboy Camera", null, 0, 0, 0);
+		Add<Renderer>(Make("hud"), r => r.enabled = false);
+		Add<AudioSource>(Make("mainBody"));
+		var cut = Make("BeaverCut", null, 0, 0, 80);
+		Add<AudioSource>(cut);
+		Add<BeaverConvo3>(cut);
+		Make("Room3_Hint2");
+		var character = Make("Gameboy Character", null, 10, 0, 10);
+		Add<Rigidbody>(character);
+		Add<Renderer>(Make("sword", character.transform), r => r.enabled = false);
+		return Add<GameboyScript>(character, g => {
+			g.respawn_point = Make("Respawn", null, 10, 0, 12).transform;
+			g.swordtrail = Host.Prefab(Make("Trail")).transform;
+			g.explosion_handler = Host.Prefab(Make("Burst")).transform;
+			foreach (var clip in new[] { "attack", "room_change", "death", "win", "fall" }) Boo.Lang.Runtime.RuntimeServices.SetProperty(g, clip, new AudioClip(clip));
+		});
+	}
+
+	[Fact]
+	public void ConsoleTakesControlStartsMovesAndHandsBackOnInteract()
+	{
+		var game = Console();
+		Host.Step(60);
+		Assert.True(Find("Console Prompt(Clone)"));
+		Host.Press("InteractOne");
+		Assert.True(game.accept_input);
+		Assert.True(player.frozen);
+		Assert.Same(Find("Gameboy Target").transform, camera.target);
+		Assert.Null(Find("Console Prompt(Clone)"));
+		Host.Press("Jump");
+		Assert.False(game.on_start);
+		Assert.True(Find("hud").renderer.enabled);
+		Assert.Equal(32, Find("Gameboy Camera").transform.position.z);
+		Assert.Equal(new Vector3(1.572333f, 0, 21.28577f), game.transform.position);
+		Host.Axis("Horizontal", -1);
+		Host.Step(12);
+		Host.Axis("Horizontal", 0);
+		Assert.Equal(0.572333f, game.transform.position.x, 2);
+		Assert.Equal(1, game.facing);
+		Assert.Equal(-0.6276827f, game.transform.localScale.x, 4);
+		Host.Step(50);
+		Host.Press("InteractOne");
+		Assert.False(game.accept_input);
+		Assert.False(player.frozen);
+		Assert.Same(bob.transform, camera.target);
+		Assert.Equal(0.6f, Find("BeaverCut").audio.volume);
+		var pan = Add<GameboyCamera>(Find("Gameboy Camera"), c => { c.target_room_z = 40; c.target_room = Make("Room2").transform; c.moving = true; });
+		var main = Add<Renderer>(Make("main", pan.target_room), r => r.enabled = false);
+		Assert.True(Host.StepUntil(() => !pan.moving, 100));
+		Assert.Equal(40, pan.transform.position.z);
+		Assert.True(main.enabled);
+	}
+
+	[Fact]
+	public void SwordIsHandedOverAndEnemiesMarkedDuringASwingDieWhenItEnds()
+	{
+		var game = Console();
+		var sword = Make("sword_item", null, 0, 1, 1);
+		Add<Rigidbody>(sword);
+		Add<BoxCollider>(sword, c => c.isTrigger = true);
+		player.StartCoroutine(player.pickupItem(sword.transform));
+		Assert.True(Host.StepUntil(() => !player.frozen, 60));
+		game.transform.position = new Vector3(1, 0, 0);
+		Host.Step(2);
+		Assert.True(game.has_sword);
+		Assert.Null(player.heldItem);
+		Assert.Equal(3, Find("Room3_Hint2").transform.position.y);
+		Assert.True(game.is_swinging);
+		Assert.True(game.transform.Find("sword").renderer.enabled);
+		Assert.True(Host.StepUntil(() => !game.is_swinging, 200));
+		Assert.Null(Find("Trail(Clone)"));
+		game.accept_input = true;
+		game.on_start = false;
+		var enemy = Make("Gameboy Enemy", null, 3, 0, 0);
+		Add<GameboyEnemyBehaviour>(enemy, e => e.explosion_handler = Host.Prefab(Make("Enemy Burst")).transform);
+		var attack = Make("Attack Check", game.transform);
+		Add<AttackCheck>(attack);
+		Host.Step(60);
+		Host.Hold("Jump");
+		Host.Step();
+		Host.Hold("Jump", false);
+		Assert.True(game.is_swinging);
+		Assert.Contains(Host.Played, c => c.name == "attack");
+		var hitBox = Add<BoxCollider>(Make("hit_box"));
+		enemy.SendMessage("OnTriggerStay", hitBox);
+		attack.SendMessage("OnCollisionEnter", new Collision(Make("GameboyEnemy"), Vector3.zero));
+		Assert.Contains("hey", Output.ToString());
+		Host.Step(10);
+		Assert.True(enemy);
+		Assert.True(Host.StepUntil(() => !enemy, 200));
+		Assert.Equal(4, Host.Objects.Count(g => g.name == "Enemy Burst(Clone)"));
+		// Touching an enemy sends the character back to its respawn point.
+		game.SendMessage("OnCollisionEnter", new Collision(Make("Gameboy Enemy"), Vector3.zero));
+		Assert.Equal(game.respawn_point.position, game.transform.position);
+		Assert.Contains(Host.Played, c => c.name == "death");
+	}
+
+	[Fact]
+	public void RoomSwitchesPlanesAndThePrincessEnding()
+	{
+		var game = Console();
+		game.accept_input = true;
+		game.on_start = false;
+		player.frozen = true;
+		var spawner = Make("Spawner", null, 5, 0, 60).transform;
+		var doorway = Make("Switch");
+		Add<SwitchBehaviour>(doorway, w => { w.next_room_z = 64; w.spawner = spawner; });
+		game.SendMessage("OnTriggerEnter", Add<BoxCollider>(doorway));
+		Assert.Equal(64, Find("Gameboy Camera").transform.position.z);
+		Assert.Equal(spawner.position, game.transform.position);
+		Assert.Same(spawner, game.respawn_point);
+		game.SendMessage("OnTriggerEnter", Add<BoxCollider>(Make("RescalePlane")));
+		Host.Step(10);
+		Assert.False(game.accept_input);
+		Assert.Equal(0.9, game.transform.localScale.y, 3);
+		game.transform.position = new Vector3(5, -10, 60);
+		game.SendMessage("OnTriggerEnter", Add<BoxCollider>(Make("RespawnPlane")));
+		Host.Step();
+		Assert.Equal(spawner.position, game.transform.position);
+		Assert.True(game.accept_input);
+		Assert.Equal(0.6276827f, game.transform.localScale.y, 4);
+		game.SendMessage("OnCollisionEnter", new Collision(Make("Gameboy Princess"), Vector3.zero));
+		Assert.True(Find("BeaverCut").GetComponent<BeaverConvo3>().ending);
+		Assert.Equal(224, Find("Gameboy Camera").transform.position.z);
+		Assert.False(Find("hud").renderer.enabled);
+		Host.Press("Jump");
+		Assert.True(game.on_animation_ending);
+		Host.Step(50);
+		Assert.Equal(288, Find("Gameboy Camera").transform.position.z);
+		Host.Step(50);
+		Assert.Equal(320, Find("Gameboy Camera").transform.position.z);
+		Host.Press("InteractOne");
+		Assert.False(game.accept_input);
+		Assert.False(player.frozen);
+	}
 }
