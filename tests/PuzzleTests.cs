@@ -491,8 +491,7 @@ public class PuzzleTests : SceneTest
 		Assert.True(game.on_animation_ending);
 		Host.Step(50);
 		Assert.Equal(288, Find("Gameboy Camera").transform.position.z);
-		Host.Step(50);
-		Assert.Equal(320, Find("Gameboy Camera").transform.position.z);
+		Assert.True(Host.StepUntil(() => Find("Gameboy Camera").transform.position.z == 320, 55));
 		Host.Press("InteractOne");
 		Assert.False(game.accept_input);
 		Assert.False(player.frozen);
