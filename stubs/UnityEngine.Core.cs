@@ -144,13 +144,12 @@ namespace UnityEngine
 
 		// Host-only (the engine adds components from scene files): its Awake and Main run at
 		// once when the object is active and in the scene.
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type)
+		public T AddComponent<T>() where T : Component
 		{
-			var c = (Component)Activator.CreateInstance(type, true);
+			var c = (Component)Activator.CreateInstance(typeof(T), true);
 			Attach(c);
 			Scene.Awaken(c);
-			return c;
+			return (T)c;
 		}
 
 		internal void Attach(Component c)

@@ -42,7 +42,6 @@ namespace UnityEngine
 		internal static bool quit;
 
 		public static int loadedLevel { get; private set; }
-		public static string loadedLevelName { get { return levelName; } }
 
 		// Records the level and, at the end of the frame, removes every scene object that was not
 		// kept with DontDestroyOnLoad. Nothing is loaded in its place.
@@ -302,7 +301,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Color color = Color.white;
 		public Texture mainTexture;
 		public Vector2 offset;
 		public void SetTextureOffset(string propertyName, Vector2 offset) { this.offset = offset; }

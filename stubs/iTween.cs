@@ -124,26 +124,19 @@ public class iTween : MonoBehaviour
 
 	static Vector3 Jitter() { return new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)); }
 
-	// Fades the alpha ("a") of the object's GUITexture, or else of its renderer's material.
+	// Fades the alpha ("a") of the object's GUITexture.
 	public static void ColorTo(GameObject target, Hashtable args)
 	{
-		Add(target, args, tween => Alpha(target, Alpha(target), Number(args, "a", 1)));
+		Add(target, args, tween => Alpha(target, Number(args, "a", 1)));
 	}
 
-	static float Alpha(GameObject target)
-	{
-		var texture = target.GetComponent<GUITexture>();
-		return texture ? texture.color.a : target.renderer.material.color.a;
-	}
+	static Action<float> Alpha(GameObject target, float to) { return Alpha(target, target.GetComponent<GUITexture>().color.a, to); }
 
 	static Action<float> Alpha(GameObject target, float from, float to)
 	{
-		return t => {
-			float a = from + (to - from) * t;
-			var texture = target.GetComponent<GUITexture>();
-			if (texture) texture.color = new Color(texture.color.r, texture.color.g, texture.color.b, a);
-			else target.renderer.material.color = new Color(target.renderer.material.color.r, target.renderer.material.color.g, target.renderer.material.color.b, a);
-		};
+		var texture = target.GetComponent<GUITexture>();
+		Color c = texture.color;
+		return t => texture.color = new Color(c.r, c.g, c.b, from + (to - from) * t);
 	}
 
 	public static void AudioTo(GameObject target, Hashtable args)
@@ -171,11 +164,11 @@ public class iTween : MonoBehaviour
 
 	public static void CameraFadeTo(Hashtable args)
 	{
-		if (fade) Add(fade, args, tween => Alpha(fade, Alpha(fade), Number(args, "amount", 1)));
+		if (fade) Add(fade, args, tween => Alpha(fade, Number(args, "amount", 1)));
 	}
 
 	public static void CameraFadeFrom(Hashtable args)
 	{
-		if (fade) Add(fade, args, tween => Alpha(fade, Number(args, "amount", 1), Alpha(fade)));
+		if (fade) Add(fade, args, tween => Alpha(fade, Number(args, "amount", 1), fade.GetComponent<GUITexture>().color.a));
 	}
 }
