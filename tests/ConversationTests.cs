@@ -71,6 +71,8 @@ public class ConversationTests : SceneTest
 		var bob = Find("Bob").transform;
 		bob.position = new Vector3(0, 0, 5);
 		Assert.True(Host.StepUntil(() => pop.state == "up", 200));
+		Host.Step(30);
+		Assert.Equal("up", pop.state);
 		bob.position = Vector3.zero;
 		Host.Step();
 		Assert.Equal("up", pop.state);

@@ -132,7 +132,7 @@ public class PlayerTests : SceneTest
 		Host.Step();
 		Assert.False(camera.cameraButtonDown);
 		Assert.Equal(new Vector3(5, 3, 9), camera.transform.position);
-		Assert.Equal(Vector3.Angle(camera.transform.forward, target.position - camera.transform.position), 0, 1);
+		Assert.Equal(0, Vector3.Angle(camera.transform.forward, target.position - camera.transform.position), 1);
 		// Freezing Bob hides the reticule.
 		camera.frozen = false;
 		player.frozen = true;
