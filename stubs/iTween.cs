@@ -10,8 +10,8 @@ public class iTween : MonoBehaviour
 	static GameObject fade;
 
 	Hashtable args;
+	Func<Action<float>> make;
 	Action<float> apply;
-	Action begin;
 	float delay, time, elapsed;
 	bool started;
 
@@ -27,21 +27,21 @@ public class iTween : MonoBehaviour
 		return new Vector3(Number(args, "x", 0), Number(args, "y", 0), Number(args, "z", 0));
 	}
 
-	static iTween Add(GameObject target, Hashtable args, Func<iTween, Action<float>> make)
+	// The tween reads its start values once its delay is over.
+	static void Add(GameObject target, Hashtable args, Func<Action<float>> make)
 	{
 		var tween = target.AddComponent<iTween>();
 		tween.args = args;
 		tween.delay = Number(args, "delay", 0);
 		tween.time = Number(args, "time", 1);
-		tween.begin = () => tween.apply = make(tween);
-		return tween;
+		tween.make = make;
 	}
 
 	public virtual void Update()
 	{
 		elapsed += Time.deltaTime;
 		if (elapsed < delay) return;
-		if (!started) { started = true; begin(); }
+		if (!started) { started = true; apply = make(); }
 		float t = time <= 0 ? 1 : Math.Min((elapsed - delay) / time, 1);
 		if (Equals(args["looptype"], "pingpong"))
 		{
@@ -68,7 +68,7 @@ public class iTween : MonoBehaviour
 
 	public static void MoveTo(GameObject target, Vector3 position, float time)
 	{
-		Add(target, Hash("time", time), tween => {
+		Add(target, Hash("time", time), () => {
 			Vector3 from = target.transform.position;
 			return t => target.transform.position = Vector3.Lerp(from, position, t);
 		});
@@ -78,13 +78,13 @@ public class iTween : MonoBehaviour
 	{
 		Vector3 to = target.transform.position;
 		target.transform.position = position;
-		Add(target, Hash("time", time), tween => t => target.transform.position = Vector3.Lerp(position, to, t));
+		Add(target, Hash("time", time), () => t => target.transform.position = Vector3.Lerp(position, to, t));
 	}
 
 	// Moves by the amount, along the object's own axes unless "space" is "world".
 	public static void MoveAdd(GameObject target, Hashtable args)
 	{
-		Add(target, args, tween => {
+		Add(target, args, () => {
 			Vector3 from = target.transform.position, by = Amount(args);
 			if (!Equals(args["space"], "world")) by = target.transform.TransformDirection(by);
 			return t => target.transform.position = from + by * t;
@@ -99,7 +99,7 @@ public class iTween : MonoBehaviour
 
 	static void Turn(GameObject target, Hashtable args, Vector3 degrees)
 	{
-		Add(target, args, tween => {
+		Add(target, args, () => {
 			float done = 0;
 			return t => { target.transform.Rotate(degrees * (t - done)); done = t; };
 		});
@@ -107,7 +107,7 @@ public class iTween : MonoBehaviour
 
 	public static void ShakePosition(GameObject target, Hashtable args)
 	{
-		Add(target, args, tween => {
+		Add(target, args, () => {
 			Vector3 from = target.transform.localPosition, amount = Amount(args);
 			return t => target.transform.localPosition = t >= 1 ? from : from + Vector3.Scale(amount, Jitter()) * (1 - t);
 		});
@@ -115,7 +115,7 @@ public class iTween : MonoBehaviour
 
 	public static void ShakeRotation(GameObject target, Hashtable args)
 	{
-		Add(target, args, tween => {
+		Add(target, args, () => {
 			Quaternion from = target.transform.localRotation;
 			Vector3 amount = Amount(args);
 			return t => target.transform.localRotation = t >= 1 ? from : from * Quaternion.Euler(Vector3.Scale(amount, Jitter()) * (1 - t));
@@ -127,7 +127,7 @@ public class iTween : MonoBehaviour
 	// Fades the alpha ("a") of the object's GUITexture.
 	public static void ColorTo(GameObject target, Hashtable args)
 	{
-		Add(target, args, tween => Alpha(target, Number(args, "a", 1)));
+		Add(target, args, () => Alpha(target, Number(args, "a", 1)));
 	}
 
 	static Action<float> Alpha(GameObject target, float to) { return Alpha(target, target.GetComponent<GUITexture>().color.a, to); }
@@ -141,7 +141,7 @@ public class iTween : MonoBehaviour
 
 	public static void AudioTo(GameObject target, Hashtable args)
 	{
-		Add(target, args, tween => {
+		Add(target, args, () => {
 			float from = target.audio.volume, to = Number(args, "volume", 1);
 			return t => target.audio.volume = from + (to - from) * t;
 		});
@@ -164,11 +164,11 @@ public class iTween : MonoBehaviour
 
 	public static void CameraFadeTo(Hashtable args)
 	{
-		if (fade) Add(fade, args, tween => Alpha(fade, Number(args, "amount", 1)));
+		if (fade) Add(fade, args, () => Alpha(fade, Number(args, "amount", 1)));
 	}
 
 	public static void CameraFadeFrom(Hashtable args)
 	{
-		if (fade) Add(fade, args, tween => Alpha(fade, Number(args, "amount", 1), fade.GetComponent<GUITexture>().color.a));
+		if (fade) Add(fade, args, () => Alpha(fade, Number(args, "amount", 1), fade.GetComponent<GUITexture>().color.a));
 	}
 }
