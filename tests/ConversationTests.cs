@@ -195,7 +195,8 @@ public class ConversationTests : SceneTest
 		var character = Character("Fairy");
 		Add<CharPop>(character);
 		var talk = Talker<FairyConvo1>(character, 3);
-		Assert.True(Host.StepUntil(() => talk.paused, 1000) || Talk2(talk));
+		// The talk pauses on the dice box sequence before its last panel.
+		Talk(talk, () => talk.paused);
 		Assert.True(Find("box_dice_one").renderer.enabled);
 		Assert.Equal(200 * character.transform.forward, fairyBox.rigidbody.velocity);
 		Assert.Same(Find("FairyDiceBoxTarget").transform, camera.target);
@@ -204,14 +205,6 @@ public class ConversationTests : SceneTest
 		Assert.True(Find("box_dice2").renderer.enabled);
 		Assert.Same(yourBox.transform, player.heldBox);
 		Assert.True(character.GetComponent<CharPop>().disabled);
-	}
-
-	// Presses through the talk until the dice box sequence pauses it.
-	bool Talk2(FairyConvo1 talk)
-	{
-		for (int i = 0; i < 3000 && !talk.paused; i++)
-			if (talk.nextPrompt && talk.stopRotation) Host.Press("InteractOne"); else Host.Step();
-		return talk.paused;
 	}
 
 	[Fact]
