@@ -127,6 +127,7 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
+		public GameObject gameObject { get { return this; } }
 		internal bool InScene { get { return !destroyed && !transform.root.gameObject.prefab; } }
 		internal bool Active
 		{

@@ -20,6 +20,8 @@ namespace UnityEngine
 			Input.axes.Clear();
 			GUILayout.clicked = null;
 			Application.levelName = null;
+			Application.loadedLevel = 0;
+			Application.levels.RemoveRange(1, Application.levels.Count - 1);
 			Application.quit = false;
 			Screen.lockCursor = false;
 			RenderSettings.fog = false;

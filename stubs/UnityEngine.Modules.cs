@@ -40,13 +40,25 @@ namespace UnityEngine
 	{
 		internal static string levelName;
 		internal static bool quit;
+		// The levels by index, each name at the index it was first loaded at; 0 is the level the
+		// game starts in.
+		internal static readonly List<string> levels = new List<string> { null };
 
-		public static int loadedLevel { get; private set; }
+		public static int loadedLevel { get; internal set; }
 
 		// Records the level and, at the end of the frame, removes every scene object that was not
 		// kept with DontDestroyOnLoad. Nothing is loaded in its place.
-		public static void LoadLevel(string name) { levelName = name; Scene.levelPending = true; }
-		public static void LoadLevel(int index) { loadedLevel = index; levelName = null; Scene.levelPending = true; }
+		public static void LoadLevel(string name)
+		{
+			if (!levels.Contains(name)) levels.Add(name);
+			LoadLevel(levels.IndexOf(name));
+		}
+		public static void LoadLevel(int index)
+		{
+			loadedLevel = index;
+			levelName = index < levels.Count ? levels[index] : null;
+			Scene.levelPending = true;
+		}
 		public static void Quit() { quit = true; }
 	}
 
@@ -112,12 +124,26 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
-		public override Bounds bounds
+
+		// The box in its own turned frame: its world center and its scaled size.
+		internal Bounds turned
 		{
 			get
 			{
 				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.position + Vector3.Scale(s, center), new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)));
+				return new Bounds(transform.position + transform.rotation * Vector3.Scale(s, center), new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)));
+			}
+		}
+
+		// The world axis-aligned box that holds the turned box.
+		public override Bounds bounds
+		{
+			get
+			{
+				Bounds b = turned;
+				Quaternion r = transform.rotation;
+				Vector3 x = r * new Vector3(b.size.x, 0, 0), y = r * new Vector3(0, b.size.y, 0), z = r * new Vector3(0, 0, b.size.z);
+				return new Bounds(b.center, new Vector3(Math.Abs(x.x) + Math.Abs(y.x) + Math.Abs(z.x), Math.Abs(x.y) + Math.Abs(y.y) + Math.Abs(z.y), Math.Abs(x.z) + Math.Abs(y.z) + Math.Abs(z.z)));
 			}
 		}
 	}
@@ -166,7 +192,7 @@ namespace UnityEngine
 			foreach (var box in Boxes().Where(which))
 			{
 				Quaternion turn = box.transform.rotation, back = Quaternion.Inverse(turn);
-				Bounds b = box.bounds;
+				Bounds b = box.turned;
 				Vector3 o = back * (origin - b.center), v = back * d, half = b.size / 2;
 				float near = -1e-3f, far = distance;
 				Vector3 normal = Vector3.zero;
@@ -214,7 +240,9 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
 	}
 
-	// Nothing is integrated: where a body would fly or land, the host moves it or zeroes it.
+	// Nothing is integrated: where a body would fly or land, the host moves it or zeroes it. A force
+	// or torque changes a body of unit mass and inertia by itself times the time step, as the
+	// default force mode does; a kinematic body takes none.
 	public class Rigidbody : Component
 	{
 		public bool isKinematic, freezeRotation;
@@ -224,9 +252,9 @@ namespace UnityEngine
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public bool IsSleeping() { return velocity == Vector3.zero && angularVelocity == Vector3.zero; }
-		public void AddForce(Vector3 force) { velocity += force; }
+		public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Time.deltaTime; }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddTorque(Vector3 torque) { angularVelocity += torque; }
+		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque * Time.deltaTime; }
 		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z)); }
 	}
 

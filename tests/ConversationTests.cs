@@ -31,7 +31,7 @@ public class ConversationTests : SceneTest
 	{
 		var targets = Enumerable.Range(1, panels).Select(i => {
 			var panel = Host.Prefab(Make(typeof(T).Name + " panel " + i));
-			Add<BoxCollider>(panel);
+			Add<BoxCollider>(panel, b => b.size = new Vector3(2, 1, 0.1f));
 			return panel.transform;
 		}).ToArray();
 		return Add<T>(character, t => RuntimeServices.SetProperty(t, "targets", targets));
@@ -122,6 +122,8 @@ public class ConversationTests : SceneTest
 		Host.Press("InteractOne");
 		Assert.False(talk.hidePrompt);
 		Assert.Equal("Conversation panel 1(Clone)", PanelShown().name);
+		// The panel, turned upright, hinges on its top edge: half its turned height above its centre.
+		Assert.Equal(1.1, PanelShown().parent.position.y, 1);
 		Talk(talk);
 		Released();
 		Assert.Equal(2, talk.numAdvances);
@@ -198,7 +200,7 @@ public class ConversationTests : SceneTest
 		// The talk pauses on the dice box sequence before its last panel.
 		Talk(talk, () => talk.paused);
 		Assert.True(Find("box_dice_one").renderer.enabled);
-		Assert.Equal(200 * character.transform.forward, fairyBox.rigidbody.velocity);
+		Assert.Equal(200 * Time.deltaTime * character.transform.forward, fairyBox.rigidbody.velocity);
 		Assert.Same(Find("FairyDiceBoxTarget").transform, camera.target);
 		Talk(talk);
 		Released();

@@ -70,9 +70,9 @@ public class PuzzleTests : SceneTest
 		Assert.True(camera.frozen);
 		Assert.Same(Find("YourDiceBoxTarget").transform, camera.target);
 		Host.Step();
-		Assert.Equal(new Vector3(0, 100, 0), die.rigidbody.velocity);
+		// Flipped while held: the kinematic die takes no push.
+		Assert.Equal(Vector3.zero, die.rigidbody.velocity);
 		Assert.True(Find("Explosion2").particleEmitter.emit);
-		die.rigidbody.velocity = die.rigidbody.angularVelocity = Vector3.zero;
 		Host.Step(60);
 		Assert.Equal(3, die.GetComponent<NumberOn>().face);
 		Assert.False(player.frozen);
@@ -88,7 +88,7 @@ public class PuzzleTests : SceneTest
 		Assert.True(die.rigidbody.IsSleeping());
 		die.transform.rotation = Five;
 		Host.Step(2);
-		Assert.Equal(new Vector3(0, 100, 0), die.rigidbody.velocity);
+		Assert.Equal(new Vector3(0, 100 * Time.deltaTime, 0), die.rigidbody.velocity);
 	}
 
 	[Fact]

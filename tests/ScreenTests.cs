@@ -184,11 +184,13 @@ public class ScreenTests : SceneTest
 		Host.Press("delete");
 		Assert.Equal("RealTitleScreen", Host.LoadedLevel);
 		Assert.Null(Find("Bob"));
+		// "home" loads the level it is in, loaded by name, again.
 		Example.BuildScene();
+		int title = Application.loadedLevel;
 		Host.Press("home");
 		Assert.Null(Find("Bob"));
-		Assert.Equal(0, Application.loadedLevel);
-		Assert.Null(Host.LoadedLevel);
+		Assert.Equal(title, Application.loadedLevel);
+		Assert.Equal("RealTitleScreen", Host.LoadedLevel);
 	}
 
 	[Fact]
