@@ -73,24 +73,26 @@ public class RespawnConditions : MonoBehaviour
         }
         (((UnityEngine.Component) GameObject.Find("Bob").transform.Find("bodyCtrl")).transform.Find("hip")).renderer.material = (Material) baseMaterial;
         
-        // Pops the top entry of boxList and the top entry of lastParent together; both lists are
-        // expected to have the same depth. With an empty lastParent the index becomes -1.
-        UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "boxList"), "Pop", new object[0], typeof( MonoBehaviour));
-        // Reads the last element (length - 1) before the pop on line 63. Reversing these two steps
-        // would reparent to the wrong entry.
-        var newpos = Boo.Lang.Runtime.RuntimeServices.GetSlice(ls, "lastParent", new object[]{Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "lastParent"), "length"), 1)});
-        var myTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "_myTransform");
-        Boo.Lang.Runtime.RuntimeServices.SetProperty(myTransform, "parent", newpos);
-        UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{
-            new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(ls, "_myTransform", myTransform)});
-        UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "lastParent"), "pop", new object[0], typeof( MonoBehaviour));
-        object toIgnore = UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "toIgnore");
-        if (!(toIgnore is Collider)) {
-            toIgnore = Boo.Lang.Runtime.RuntimeServices.Coerce(toIgnore, typeof(Collider));
+        // Only when Bob is in a box: pops the top entry of boxList and the top entry of lastParent
+        // together, so lastParent keeps its bottom entry, the parent he started with.
+        if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "boxList"), "length"), 0)) {
+            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "boxList"), "Pop", new object[0], typeof( MonoBehaviour));
+            // Reads the last element (length - 1) before the pop on line 63. Reversing these two steps
+            // would reparent to the wrong entry.
+            var newpos = Boo.Lang.Runtime.RuntimeServices.GetSlice(ls, "lastParent", new object[]{Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "lastParent"), "length"), 1)});
+            var myTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "_myTransform");
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(myTransform, "parent", newpos);
+            UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{
+                new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(ls, "_myTransform", myTransform)});
+            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(ls, "lastParent"), "pop", new object[0], typeof( MonoBehaviour));
+            object toIgnore = UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "toIgnore");
+            if (!(toIgnore is Collider)) {
+                toIgnore = Boo.Lang.Runtime.RuntimeServices.Coerce(toIgnore, typeof(Collider));
+            }
+            // Passing false turns collision back on between Bob and the collider stored in toIgnore.
+            Physics.IgnoreCollision(GameObject.Find("Bob").transform.collider, (Collider) toIgnore, false);
+            UnityScript.Lang.UnityRuntimeServices.Invoke(GameObject.Find("Bob").GetComponent("aq"), "leave", new object[0], typeof( MonoBehaviour));
         }
-        // Passing false turns collision back on between Bob and the collider stored in toIgnore.
-        Physics.IgnoreCollision(GameObject.Find("Bob").transform.collider, (Collider) toIgnore, false);
-        UnityScript.Lang.UnityRuntimeServices.Invoke(GameObject.Find("Bob").GetComponent("aq"), "leave", new object[0], typeof( MonoBehaviour));
         // The light is switched off only when no boxes remain after the pop.
         if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("Bob").GetComponent("playerScript"), "boxList"), "length"), 0) && ((bool) (UnityEngine.Object) GameObject.Find("Gameboy Light"))) {
             (GameObject.Find("Gameboy Light") as GameObject).light.intensity = (float) 0;

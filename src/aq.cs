@@ -247,7 +247,7 @@ public class aq : MonoBehaviour
 		{
 			array.push(defaultSteps[i]);
 		}
-		object obj = null;
+		object obj = land_Default;
 		// Identifies the current default set by comparing only its first clip, so defaultSteps and
 		// each compared set must be non-empty. When several sets share a first clip, the later
 		// check wins, with creaky taking precedence last.
@@ -272,8 +272,8 @@ public class aq : MonoBehaviour
 			obj = land_Creaky;
 		}
 		// soundsLul[0] and soundsLul[1] are parallel stacks: each call pushes one step set and one
-		// landing clip, and leave pops one of each. The landing clip pushed may be null when the
-		// first default clip matches none of the listed sets.
+		// landing clip, and leave pops one of each. The landing clip pushed is the current
+		// land_Default when the first default clip matches none of the listed sets.
 		UnityRuntimeServices.Invoke(soundsLul[0], "push", new object[1] { array }, typeof(MonoBehaviour));
 		UnityRuntimeServices.Invoke(soundsLul[1], "push", new object[1] { obj }, typeof(MonoBehaviour));
 		// Unrecognised box types still push a history entry but leave the current sounds
@@ -311,8 +311,8 @@ public class aq : MonoBehaviour
 	public virtual void leave()
 	{
 		// Restores the clip set and landing clip saved by the most recent changeDefault, then pops
-		// both stacks so they stay the same depth. Calling this with no prior changeDefault reads
-		// from an empty stack.
+		// both stacks so they stay the same depth. It is called only on leaving a box, so a
+		// changeDefault always came before it.
 		object slice = RuntimeServices.GetSlice(soundsLul[0], string.Empty, new object[1] { RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(soundsLul[0], "length"), 1) });
 		if (!(slice is AudioClip[]))
 		{

@@ -838,7 +838,7 @@ public class playerScript : UnityEngine.MonoBehaviour
         {
             UnityEngine.MonoBehaviour.print("INSIDE");
             // This undoes the IgnoreCollision set in enterBox. toIgnore holds the collider of the
-            // last box entered.
+            // box on top of boxList, the one being left.
             UnityEngine.Physics.IgnoreCollision(this._myTransform.collider, (UnityEngine.Collider)this.toIgnore, false);
             iTween.CameraFadeDepth(-100);
             Boo.Lang.Hash fadeArgs = new Boo.Lang.Hash();
@@ -903,6 +903,7 @@ public class playerScript : UnityEngine.MonoBehaviour
             this.boxList.Pop();
             if ((this.boxList.length >= 1))
             {
+                this.toIgnore = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.boxList[this.boxList.length - 1], "collider");
                 if (object.Equals(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(
                             this.boxList[this.boxList.length - 1], "gameObject"), "name"), "Gameboy Cable Box"))
                 {

@@ -26,9 +26,9 @@ public class PlayerTests : SceneTest
 		Host.Axis("Vertical", 0);
 	}
 
-	void EnterBox()
+	void EnterBox(GameObject into = null)
 	{
-		WalkTo(box.transform.position, 1.8f);
+		WalkTo((into ?? box).transform.position, 1.8f);
 		Host.Press("EnterBoxOne");
 		Assert.True(Host.StepUntil(() => !player.frozen));
 	}
@@ -250,22 +250,35 @@ public class PlayerTests : SceneTest
 	}
 
 	[Fact]
-	public void BobEntersTheBoxAndLeavesItOnTop()
+	public void BobEntersABoxInsideTheBoxAndLeavesBothOnTop()
 	{
+		var deeper = Make("Deeper", null, 200, 0, 0);
+		Add<BoxCollider>(Make("Deeper Floor", null, 200, -0.5f, 0), c => c.size = new Vector3(40, 1, 40));
+		var inner = Make("Inner Box", null, 100, 0.5f, 6);
+		Add<BoxCollider>(inner);
+		Add<Rigidbody>(inner);
+		Add<BoxProperties>(inner);
+		Add<TeleportToTarget>(inner, t => t.targets = new[] { Make("Inner Spawn", deeper.transform, 0, 1, 0).transform, deeper.transform });
 		EnterBox();
 		var inside = Find("Inside").transform;
 		Assert.Same(inside, bob.transform.parent);
 		Assert.Equal(1, player.boxList.length);
 		Assert.Equal(inside.position.x, bob.transform.position.x);
 		Assert.Contains(Host.Played, c => c.name == "jump");
+		EnterBox(inner);
+		Assert.Same(deeper.transform, bob.transform.parent);
+		LeaveBox();
+		Assert.Same(inside, bob.transform.parent);
 		Host.Step(5);
 		Host.Press("ExitBoxOne");
 		Assert.Equal(0, player.boxList.length);
 		Assert.Null(bob.transform.parent);
-		// Out on top of the box.
+		// Out on top of the box, colliding again with both boxes.
 		Assert.True(bob.transform.position.y > box.transform.position.y + 0.5f);
 		Assert.True(bob.animation.IsPlaying("backFlip"));
 		Assert.True(Host.StepUntil(() => !player.frozen));
+		Assert.False(Host.Ignoring(bob.collider, box.collider));
+		Assert.False(Host.Ignoring(bob.collider, inner.collider));
 	}
 
 	[Fact]
@@ -356,6 +369,7 @@ public class PlayerTests : SceneTest
 	[Fact]
 	public void EnteringABoxSetsItsSoundsAndLeavingRestoresThem()
 	{
+		sounds.land_Default = new AudioClip("land");
 		sounds.enteringBox = new AudioClip("whoosh");
 		box.GetComponent<BoxProperties>().boxType = "bomb";
 		EnterBox();
@@ -363,6 +377,8 @@ public class PlayerTests : SceneTest
 		Assert.Same(sounds.metalSteps, sounds.steps);
 		LeaveBox();
 		Assert.Equal("step1", sounds.steps[0].name);
+		Host.Press("Jump");
+		Assert.True(Host.StepUntil(() => Host.Played.Any(c => c.name == "land"), 100));
 	}
 
 	[Fact]
@@ -385,6 +401,14 @@ public class PlayerTests : SceneTest
 	[Fact]
 	public void AFallenBobRespawnsOutOfHisBoxAndAFallenBoxReturns()
 	{
+		// Off the floor's edge, in no box, twice: he keeps his first parent.
+		for (int i = 0; i < 2; i++)
+		{
+			bob.transform.position = new Vector3(30, -60, 0);
+			Host.Step();
+			Assert.Equal(Find("Spawn Point").transform.position, bob.transform.position);
+		}
+		Assert.Equal(1, player.lastParent.length);
 		EnterBox();
 		bob.transform.position = new Vector3(100, -60, 0);
 		Host.Step();
