@@ -183,11 +183,11 @@ public class FairyConvo3 : MonoBehaviour
     }
     public virtual void advanceConversation()
     {
-        // numAdvances == 0 lets the first pass run with no button press; hidePrompt then runs one
-        // swing-out, which shows targets[0].
+        // numAdvances == 0 lets the first pass run with no button press and shows targets[0];
+        // each later press runs one swing-out, which shows the next.
         if (numAdvances <= targets.Length && nextPrompt && actived && (Input.GetButtonDown("InteractOne") || numAdvances == 0))
         {
-            if (numAdvances == 0)
+            if (numAdvances != 0)
             {
                 hidePrompt = true;
             }

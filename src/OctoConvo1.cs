@@ -165,11 +165,11 @@ public class OctoConvo1 : MonoBehaviour
     }
     public virtual void advanceConversation()
     {
-        // The first pass needs no button press and only starts a swing-out that brings up
-        // targets[0].
+        // The first pass needs no button press and brings up targets[0]; each later press starts
+        // a swing-out that brings up the next.
         if (numAdvances <= targets.Length && nextPrompt && (Input.GetButtonDown("InteractOne") || numAdvances == 0))
         {
-            if (numAdvances == 0)
+            if (numAdvances != 0)
             {
                 hidePrompt = true;
             }

@@ -120,13 +120,14 @@ public class RandomConvo : MonoBehaviour
                 foreach (Transform child in rotationObject.transform)
                 {
                     Destroy(GameObject.Find(child.name));
-                    // Set only if a bubble was really removed, so the first swing down with no
-                    // bubble shown does not end the talk.
-                    this.hasHeldConvo = true;
+                    // Set once the last bubble is removed: advanceConversation has put numAdvances
+                    // back to 0 by then. The first swing down, with no bubble shown, does not end
+                    // the talk.
+                    this.hasHeldConvo = (this.numAdvances == 0);
                 }
                 // Unlike OctoConvo2 there is no fade here; the conversation simply stops when
                 // hasHeldConvo is set.
-                if ((this.numAdvances < this.targets.Length))
+                if ((this.numAdvances < this.targets.Length) && !this.hasHeldConvo)
                 {
                     this.nextPrompt = false;
                     this.displayNextTextPrompt(this.targets[this.numAdvances]);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Boo.Lang.Runtime;
 using UnityEngine;
@@ -39,18 +40,36 @@ public class ConversationTests : SceneTest
 
 	static bool Is(object script, string flag) { return RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(script, flag)); }
 
-	// Steps the talk, pressing InteractOne whenever its panel has settled, until it is over.
+	// Never two panels up at once; each new one is added to shown.
+	static void Watch(List<GameObject> shown)
+	{
+		var up = Host.Objects.Where(g => g.name.Contains(" panel ")).ToList();
+		Assert.True(up.Count <= 1, string.Join(", ", up));
+		shown.AddRange(up.Except(shown));
+	}
+
+	static string[] Panels(MonoBehaviour talk)
+	{
+		return ((Transform[])UnityRuntimeServices.GetProperty(talk, "targets")).Select(t => t.name + "(Clone)").ToArray();
+	}
+
+	// Steps the talk, pressing InteractOne whenever its panel has settled, until it is over. A whole
+	// talk shows each of its panels alone, in order.
 	void Talk(MonoBehaviour talk, Func<bool> over = null)
 	{
+		var shown = new List<GameObject>();
+		bool whole = over == null;
 		over = over ?? (() => Is(talk, "hasHeldConversation"));
 		for (int i = 0; i < 3000 && !over(); i++)
 		{
 			if (Is(talk, "nextPrompt") && Is(talk, "stopRotation")) Host.Press("InteractOne");
 			else Host.Step();
 			if (Is(talk, "frozen") && !over()) Assert.True(camera.frozen);
+			Watch(shown);
 		}
 		Assert.True(over());
 		Assert.DoesNotContain(Host.Objects, g => g.name.Contains(" panel "));
+		if (whole) Assert.Equal(Panels(talk), shown.Select(g => g.name));
 	}
 
 	void Released()
@@ -202,7 +221,7 @@ public class ConversationTests : SceneTest
 		Assert.True(Find("box_dice_one").renderer.enabled);
 		Assert.Equal(200 * Time.deltaTime * character.transform.forward, fairyBox.rigidbody.velocity);
 		Assert.Same(Find("FairyDiceBoxTarget").transform, camera.target);
-		Talk(talk);
+		Talk(talk, () => talk.hasHeldConversation);
 		Released();
 		Assert.True(Find("box_dice2").renderer.enabled);
 		Assert.Same(yourBox.transform, player.heldBox);
@@ -278,13 +297,21 @@ public class ConversationTests : SceneTest
 		Add<AudioSource>(character);
 		Add<TurnToFace>(character);
 		Add<CharStayPopped2>(character);
-		var talk = Talker<RandomConvo>(character);
+		var talk = Talker<RandomConvo>(character, 3);
 		Host.Step(100);
 		Assert.Equal(0, talk.numAdvances);
 		controller.shouldPop = true;
-		Assert.True(Host.StepUntil(() => talk.hasHeldConvo, 2000));
-		Assert.Equal(2, talk.numAdvances);
+		var shown = new List<GameObject>();
+		for (int i = 0; i < 2000 && !talk.hasHeldConvo; i++)
+		{
+			Host.Step();
+			Watch(shown);
+		}
+		Assert.Equal(Panels(talk), shown.Select(g => g.name));
 		Assert.False(player.frozen);
+		// Held: no bubble shows again.
+		Host.Step(200);
+		Assert.Null(PanelShown());
 	}
 
 	[Fact]
