@@ -294,7 +294,10 @@ public class GameboyScript : MonoBehaviour
         {
             if (should_enter)
             {
-                SetCameraZ(trigger.gameObject.transform.GetComponent<SwitchBehaviour>().next_room_z);
+                GameboyCamera gameboy_camera = GameObject.Find("Gameboy Camera").GetComponent<GameboyCamera>();
+                gameboy_camera.target_room_z = trigger.gameObject.transform.GetComponent<SwitchBehaviour>().next_room_z;
+                gameboy_camera.target_room = trigger.gameObject.transform.GetComponent<SwitchBehaviour>().next_room;
+                gameboy_camera.moving = true;
                 Vector3 pos = transform.position;
                 pos.x = trigger.gameObject.transform.GetComponent<SwitchBehaviour>().spawner.transform.position.x;
                 transform.position = pos;

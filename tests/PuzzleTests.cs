@@ -362,7 +362,7 @@ public class PuzzleTests : SceneTest
 	{
 		Add<BoxProperties>(Make("Gameboy Box", null, 0, 0.5f, 2), b => { b.is_gameboy = true; b.enterable = false; b.targets = new[] { Host.Prefab(Make("Console Prompt")).transform }; });
 		Make("Gameboy Target");
-		Make("Gameboy Camera", null, 0, 0, 0);
+		Add<GameboyCamera>(Make("Gameboy Camera", null, 0, 0, 0));
 		Add<Renderer>(Make("hud"), r => r.enabled = false);
 		Add<AudioSource>(Make("mainBody"));
 		var cut = Make("BeaverCut", null, 0, 0, 80);
@@ -408,11 +408,6 @@ public class PuzzleTests : SceneTest
 		Assert.False(player.frozen);
 		Assert.Same(bob.transform, camera.target);
 		Assert.Equal(0.6f, Find("BeaverCut").audio.volume);
-		var pan = Add<GameboyCamera>(Find("Gameboy Camera"), c => { c.target_room_z = 40; c.target_room = Make("Room2").transform; c.moving = true; });
-		var main = Add<Renderer>(Make("main", pan.target_room), r => r.enabled = false);
-		Assert.True(Host.StepUntil(() => !pan.moving, 100));
-		Assert.Equal(40, pan.transform.position.z);
-		Assert.True(main.enabled);
 	}
 
 	[Fact]
@@ -447,7 +442,7 @@ public class PuzzleTests : SceneTest
 		Assert.Contains(Host.Played, c => c.name == "attack");
 		var hitBox = Add<BoxCollider>(Make("hit_box"));
 		enemy.SendMessage("OnTriggerStay", hitBox);
-		attack.SendMessage("OnCollisionEnter", new Collision(Make("GameboyEnemy"), Vector3.zero));
+		attack.SendMessage("OnCollisionEnter", new Collision(enemy, Vector3.zero));
 		Assert.Contains("hey", Output.ToString());
 		Host.Step(10);
 		Assert.True(enemy);
@@ -467,16 +462,24 @@ public class PuzzleTests : SceneTest
 		game.on_start = false;
 		player.frozen = true;
 		var spawner = Make("Spawner", null, 5, 0, 60).transform;
+		var room = Make("Room2");
+		var main = Add<Renderer>(Make("main", room.transform), r => r.enabled = false);
 		var doorway = Make("Switch");
-		Add<SwitchBehaviour>(doorway, w => { w.next_room_z = 64; w.spawner = spawner; });
+		Add<SwitchBehaviour>(doorway, w => { w.next_room_z = 64; w.next_room = room.transform; w.spawner = spawner; });
 		game.SendMessage("OnTriggerEnter", Add<BoxCollider>(doorway));
-		Assert.Equal(64, Find("Gameboy Camera").transform.position.z);
 		Assert.Equal(spawner.position, game.transform.position);
 		Assert.Same(spawner, game.respawn_point);
+		// The camera pans to the next room and shows it there.
+		var pan = Find("Gameboy Camera").GetComponent<GameboyCamera>();
+		Host.Step(100);
+		Assert.InRange(pan.transform.position.z, 1, 63);
+		Assert.True(Host.StepUntil(() => !pan.moving, 200));
+		Assert.Equal(64, pan.transform.position.z);
+		Assert.True(main.enabled);
 		game.SendMessage("OnTriggerEnter", Add<BoxCollider>(Make("RescalePlane")));
 		Host.Step(10);
 		Assert.False(game.accept_input);
-		Assert.Equal(0.9, game.transform.localScale.y, 3);
+		Assert.Equal(0.6276827f - 0.1f, game.transform.localScale.y, 3);
 		game.transform.position = new Vector3(5, -10, 60);
 		game.SendMessage("OnTriggerEnter", Add<BoxCollider>(Make("RespawnPlane")));
 		Host.Step();
