@@ -8,6 +8,7 @@ using UnityEngine;
 public class TerrifyingSway : MonoBehaviour
 {
     private double swayDistance;
+    private double drawnSwayDistance;
     private string swayDirection;
     private double swaySpeed;
     private double currentSwayDistance;
@@ -29,6 +30,7 @@ public class TerrifyingSway : MonoBehaviour
             // Distance comes from -25 to 25 and speed from 0.1 to 1. Both go through late-bound
             // Range with double arguments.
             swayDistance = Boo.Lang.Runtime.RuntimeServices.UnboxDouble(UnityScript.Lang.UnityRuntimeServices.Invoke(typeof( UnityEngine.Random), "Range", new object[]{- (distanceRange), distanceRange}, typeof( MonoBehaviour)));
+            drawnSwayDistance = swayDistance;
             swaySpeed = Boo.Lang.Runtime.RuntimeServices.UnboxDouble(UnityScript.Lang.UnityRuntimeServices.Invoke(typeof( UnityEngine.Random), "Range", new object[]{speedRangeLow, speedRangeHigh}, typeof( MonoBehaviour)));
             // Resetting currentPhase to 1 restarts the two-phase cycle.
             currentPhase = (int) 1;
@@ -94,9 +96,9 @@ public class TerrifyingSway : MonoBehaviour
     public virtual  void  incrementPhase()
     {
         ++currentPhase;
-        // Mirrors the target side, so the next phase swings back the same amount, for example from
-        // -10 to 10.
-        swayDistance *= (int) -1;
+        // Mirrors the distance drawn for the cycle, so the next phase swings back the same amount,
+        // for example from -10 to 10.
+        swayDistance = -(drawnSwayDistance);
     }
     
     public virtual  void  Main()

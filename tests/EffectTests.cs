@@ -171,6 +171,8 @@ public class PropTests : SceneTest
 		Assert.True(Host.StepUntil(() => Phase(sway) == 2, 500));
 		Assert.True(Angle(sway) > 0.1);
 		Assert.True(Host.StepUntil(() => Phase(sway) == 3, 500));
+		// A whole cycle swings back to the start, within one step.
+		Assert.True(Angle(sway) < 2 * speed);
 	}
 
 	[Fact]
