@@ -219,9 +219,9 @@ public void advanceConversation () {
             }
             stopRotation = false; //so the targets it displays will be able to rotate
             nextPrompt = false; //so the player can't advance the prompt until it rotates back to its hidden state, and so it won't advance the prompt over and over, once again until it has rotated back
-            // If the target just shown was the last one, or targets is empty, hidePrompt is set at
-            // once, so the next frame swings down and ends the talk.
-            if (numAdvances >= targets.Length) {
+            // Only with no targets at all is hidePrompt set at once, so the next frame swings down
+            // and ends the talk; a last target still settles and waits for its press.
+            if (targets.Length == 0) {
                 hidePrompt = true;
                 stopRotation = false; //so the targets it targetDisplays will be able to rotate
                 nextPrompt = false; //so the player can't advance the prompt until it rotates back to its hidden state, and so it won't advance the prompt over and over, once again until it has rotated back

@@ -178,15 +178,13 @@ public class BeastConvo : MonoBehaviour {
                 hidePrompt = false;
                 //destroy all prompt tiles
                 GameObject parent = GameObject.Find("speechRotationObject_beast");
-                // The whole pivot is destroyed, tiles included, so startConversation must create a
-                // new one before the next run.
+                // The whole pivot is destroyed, tiles included, so the next target and the next run
+                // each get a new one.
                 Destroy(parent);
-                // Forcing numAdvances to targets.Length means the else branch always runs: one
-                // down swing ends the run whatever target was showing.
-                numAdvances = targets.Length;
                 //if there are still more prompts to display
                 if (numAdvances < targets.Length) {
                    nextPrompt = false;
+                    speechRotationObject = new GameObject("speechRotationObject_beast");
                     displayNextTextPrompt(targets[numAdvances]);
                     numAdvances ++;
 
@@ -220,9 +218,9 @@ public class BeastConvo : MonoBehaviour {
 
                 stopRotation = false; //so the targets it displays will be able to rotate
                 nextPrompt = false; //so the player can't advance the prompt until it rotates back to its hidden state, and so it won't advance the prompt over and over, once again until it has rotated back
-                // With one target or an empty array, hidePrompt is set immediately and the next
-                // frame swings the tile down.
-                if (numAdvances >= targets.Length) {
+                // With an empty array, hidePrompt is set immediately and the next frame swings the
+                // tile down; a single target still settles and waits for its press.
+                if (targets.Length == 0) {
                     hidePrompt = true;
                     stopRotation = false; //so the targets it targetDisplays will be able to rotate
                     nextPrompt = false; //so the player can't advance the prompt until it rotates back to its hidden state, and so it won't advance the prompt over and over, once again until it has rotated back

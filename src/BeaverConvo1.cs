@@ -202,9 +202,9 @@ public class BeaverConvo1 : MonoBehaviour
             }
             stopRotation = false;
             nextPrompt = false;
-            // With one prompt or at the last one, goes straight to hiding so the swing-down
-            // completes the talk.
-            if (numAdvances >= targets.Length)
+            // With no prompts at all, goes straight to hiding so the swing-down completes the
+            // talk; a single prompt still settles and waits for its press.
+            if (targets.Length == 0)
             {
                 hidePrompt = true;
                 stopRotation = false;

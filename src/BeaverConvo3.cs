@@ -184,9 +184,9 @@ public class BeaverConvo3 : MonoBehaviour
             }
             stopRotation = false;
             nextPrompt = false;
-            // On the final prompt the swing-down starts right away, and its end triggers the
+            // With no prompts at all the swing-down starts right away, and its end triggers the
             // follow-up event.
-            if (numAdvances >= targets.Length)
+            if (targets.Length == 0)
             {
                 hidePrompt = true;
                 stopRotation = false;

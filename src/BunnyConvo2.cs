@@ -221,9 +221,9 @@ public class BunnyConvo2 : MonoBehaviour
                 }
                 stopRotation = false;
                 nextPrompt = false;
-                // When no prompts remain, flag the current one to hide once this swing-in settles,
-                // since nextPrompt stays false.
-                if (numAdvances >= Extensions.get_length((System.Array) targets))
+                // With no prompts at all, flag the empty pivot to hide at once, since nextPrompt
+                // stays false; a single prompt still settles and waits for its press.
+                if (Extensions.get_length((System.Array) targets) == 0)
                 {
                     hidePrompt = true;
                     stopRotation = false;

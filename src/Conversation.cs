@@ -194,9 +194,9 @@ public class Conversation : MonoBehaviour
                 }
                 stopRotation=false;
                 nextPrompt=false;
-                // After the last panel is shown, hiding is queued at once, so the scene ends when
-                // it next settles.
-                if (numAdvances >= targets.Length) {
+                // With no panels at all, hiding is queued at once, so the scene ends; a single
+                // panel still settles and waits for its press.
+                if (targets.Length == 0) {
                     hidePrompt = true;
                     stopRotation=false;
                     nextPrompt=false;

@@ -263,9 +263,9 @@ public class FairyConvo1 : MonoBehaviour
 		}
 		stopRotation = false;
 		nextPrompt = false;
-		// Once all targets are out, the next swing is forced to be a hide so the conversation can
+		// With no targets at all, the next swing is forced to be a hide so the conversation can
 		// end.
-		if (numAdvances >= targets.Length)
+		if (targets.Length == 0)
 		{
 			hidePrompt = true;
 			stopRotation = false;

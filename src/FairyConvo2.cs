@@ -216,8 +216,8 @@ public class FairyConvo2 : MonoBehaviour
 		}
 		stopRotation = false;
 		nextPrompt = false;
-		// With every target shown, the next step always hides, ending the conversation.
-		if (numAdvances >= targets.Length)
+		// With no targets at all, the next step always hides, ending the conversation.
+		if (targets.Length == 0)
 		{
 			hidePrompt = true;
 			stopRotation = false;

@@ -198,9 +198,9 @@ public class FairyConvo3 : MonoBehaviour
             }
             stopRotation = false;
             nextPrompt = false;
-            // On the last bubble hidePrompt is set at once, so the same press both shows it and
-            // starts the swing that ends the talk.
-            if (numAdvances >= targets.Length)
+            // With no bubbles at all hidePrompt is set at once, so the swing that ends the talk
+            // starts; a single bubble still settles and waits for its press.
+            if (targets.Length == 0)
             {
                 hidePrompt = true;
                 stopRotation = false;

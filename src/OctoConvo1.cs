@@ -180,9 +180,9 @@ public class OctoConvo1 : MonoBehaviour
             }
             stopRotation = false;
             nextPrompt = false;
-            // The press that shows the last bubble also sets hidePrompt, so the ending follows
+            // With no bubbles at all hidePrompt is set at once, so the ending follows
             // immediately.
-            if (numAdvances >= targets.Length)
+            if (targets.Length == 0)
             {
                 hidePrompt = true;
                 stopRotation = false;

@@ -211,9 +211,9 @@ public class OctoConvo2 : MonoBehaviour
                 }
                 this.stopRotation = false;
                 this.nextPrompt = false;
-                // After the last bubble is out, the next press starts its swing down, which ends
-                // the conversation.
-                if ((this.numAdvances >= this.targets.Length))
+                // With no bubbles at all the swing down starts at once; after the last bubble is out,
+                // the next press starts its swing down, which ends the conversation.
+                if ((this.targets.Length == 0))
                 {
                     this.hidePrompt = true;
                     this.stopRotation = false;

@@ -54,22 +54,24 @@ public class ConversationTests : SceneTest
 	}
 
 	// Steps the talk, pressing InteractOne whenever its panel has settled, until it is over. A whole
-	// talk shows each of its panels alone, in order.
-	void Talk(MonoBehaviour talk, Func<bool> over = null)
+	// talk shows each of its panels alone, in order, and each waits for its press.
+	void Talk(MonoBehaviour talk, Func<bool> over = null, bool whole = true)
 	{
 		var shown = new List<GameObject>();
-		bool whole = over == null;
+		int presses = 0;
 		over = over ?? (() => Is(talk, "hasHeldConversation"));
 		for (int i = 0; i < 3000 && !over(); i++)
 		{
-			if (Is(talk, "nextPrompt") && Is(talk, "stopRotation")) Host.Press("InteractOne");
+			if (Is(talk, "nextPrompt") && Is(talk, "stopRotation")) { Host.Press("InteractOne"); presses++; }
 			else Host.Step();
 			if (Is(talk, "frozen") && !over()) Assert.True(camera.frozen);
 			Watch(shown);
 		}
 		Assert.True(over());
 		Assert.DoesNotContain(Host.Objects, g => g.name.Contains(" panel "));
-		if (whole) Assert.Equal(Panels(talk), shown.Select(g => g.name));
+		if (!whole) return;
+		Assert.Equal(Panels(talk), shown.Select(g => g.name));
+		Assert.Equal(shown.Count, presses);
 	}
 
 	void Released()
@@ -128,12 +130,12 @@ public class ConversationTests : SceneTest
 		Assert.True(turn.enabled);
 	}
 
-	[Fact]
-	public void ConversationFreezesBobSwapsPanelsOnInteractAndReleasesHimAfterTheLast()
+	[Theory, InlineData(1), InlineData(2)]
+	public void ConversationFreezesBobSwapsPanelsOnInteractAndReleasesHimAfterTheLast(int panels)
 	{
 		var character = Character("Bunny");
 		Add<CharPop>(character);
-		var talk = Talker<Conversation>(character);
+		var talk = Talker<Conversation>(character, panels);
 		Assert.True(Host.StepUntil(() => PanelShown(), 200));
 		Assert.True(player.frozen);
 		Assert.Same(character.transform.Find("CameraTarget"), camera.target);
@@ -145,27 +147,27 @@ public class ConversationTests : SceneTest
 		Assert.Equal(1.1, PanelShown().parent.position.y, 1);
 		Talk(talk);
 		Released();
-		Assert.Equal(2, talk.numAdvances);
+		Assert.Equal(panels, talk.numAdvances);
 		// A finished conversation never starts again.
 		Host.Step(100);
 		Assert.False(player.frozen);
 		Assert.Null(PanelShown());
 	}
 
-	[Fact]
-	public void BearTalksWhenBobIsNear()
+	[Theory, InlineData(1), InlineData(3)]
+	public void BearTalksWhenBobIsNear(int panels)
 	{
-		var talk = Talker<BearConvo>(Character("Bear"), 3);
+		var talk = Talker<BearConvo>(Character("Bear"), panels);
 		Talk(talk);
 		Released();
-		Assert.Equal(3, talk.numAdvances);
+		Assert.Equal(panels, talk.numAdvances);
 	}
 
-	[Fact]
-	public void BeastTalksOnlyOnceStarted()
+	[Theory, InlineData(1), InlineData(2)]
+	public void BeastTalksOnlyOnceStarted(int panels)
 	{
 		var character = Character("Beast");
-		var talk = Talker<BeastConvo>(character);
+		var talk = Talker<BeastConvo>(character, panels);
 		Host.Step(50);
 		Assert.False(player.frozen);
 		character.SendMessage("startConversation", null);
@@ -173,16 +175,16 @@ public class ConversationTests : SceneTest
 		Released();
 	}
 
-	[Fact]
-	public void BeaverTalks()
+	[Theory, InlineData(1), InlineData(2)]
+	public void BeaverTalks(int panels)
 	{
-		var talk = Talker<BeaverConvo1>(Character("Beaver"));
+		var talk = Talker<BeaverConvo1>(Character("Beaver"), panels);
 		Talk(talk);
 		Released();
 	}
 
-	[Fact]
-	public void BunnyTalkEndsByShowingTheBearRabbit()
+	[Theory, InlineData(1), InlineData(2)]
+	public void BunnyTalkEndsByShowingTheBearRabbit(int panels)
 	{
 		Make("BearPop");
 		var rabbit = Make("BearRabbit");
@@ -191,7 +193,7 @@ public class ConversationTests : SceneTest
 		Add<TurnToFace>(Make("BoulderRabbit"));
 		var character = Character("Bunny");
 		Add<CharStayPopped>(character);
-		var talk = Talker<BunnyConvo2>(character);
+		var talk = Talker<BunnyConvo2>(character, panels);
 		Talk(talk);
 		Released();
 		Host.Step();
@@ -200,8 +202,8 @@ public class ConversationTests : SceneTest
 		Assert.True(rabbit.audio.enabled);
 	}
 
-	[Fact]
-	public void FairyTalkRevealsTheDiceBoxAndHandsBobHisOwn()
+	[Theory, InlineData(1), InlineData(3)]
+	public void FairyTalkRevealsTheDiceBoxAndHandsBobHisOwn(int panels)
 	{
 		var fairyBox = Make("FairyDiceBox", null, 2, 0.5f, 4);
 		Add<Rigidbody>(fairyBox);
@@ -215,25 +217,28 @@ public class ConversationTests : SceneTest
 		Add<MeshRenderer>(Make("box_dice2", yourBox.transform), r => r.enabled = false);
 		var character = Character("Fairy");
 		Add<CharPop>(character);
-		var talk = Talker<FairyConvo1>(character, 3);
-		// The talk pauses on the dice box sequence before its last panel.
-		Talk(talk, () => talk.paused);
-		Assert.True(Find("box_dice_one").renderer.enabled);
-		Assert.Equal(200 * Time.deltaTime * character.transform.forward, fairyBox.rigidbody.velocity);
-		Assert.Same(Find("FairyDiceBoxTarget").transform, camera.target);
-		Talk(talk, () => talk.hasHeldConversation);
+		var talk = Talker<FairyConvo1>(character, panels);
+		// A longer talk pauses on the dice box sequence before its last panel.
+		if (panels > 1)
+		{
+			Talk(talk, () => talk.paused, false);
+			Assert.True(Find("box_dice_one").renderer.enabled);
+			Assert.Equal(200 * Time.deltaTime * character.transform.forward, fairyBox.rigidbody.velocity);
+			Assert.Same(Find("FairyDiceBoxTarget").transform, camera.target);
+		}
+		Talk(talk, () => talk.hasHeldConversation, panels == 1);
 		Released();
 		Assert.True(Find("box_dice2").renderer.enabled);
 		Assert.Same(yourBox.transform, player.heldBox);
 		Assert.True(character.GetComponent<CharPop>().disabled);
 	}
 
-	[Fact]
-	public void SecondFairyTalkWaitsUntilActived()
+	[Theory, InlineData(1), InlineData(2)]
+	public void SecondFairyTalkWaitsUntilActived(int panels)
 	{
 		var character = Character("Fairy");
 		Add<CharPop>(character);
-		var talk = Talker<FairyConvo2>(character);
+		var talk = Talker<FairyConvo2>(character, panels);
 		Host.Step(200);
 		Assert.False(player.frozen);
 		talk.actived = true;
@@ -242,15 +247,15 @@ public class ConversationTests : SceneTest
 		Assert.True(character.GetComponent<CharPop>().disabled);
 	}
 
-	[Fact]
-	public void ThirdFairyTalkRaisesTheSwords()
+	[Theory, InlineData(1), InlineData(2)]
+	public void ThirdFairyTalkRaisesTheSwords(int panels)
 	{
 		Add<MeshRenderer>(Make("BigAssSword"));
 		var raise = Add<RaiseSword>(Find("BigAssSword"));
 		var item = Add<RaiseSword>(Make("sword_item"));
 		var character = Character("Fairy");
 		Add<CharPop>(character);
-		var talk = Talker<FairyConvo3>(character);
+		var talk = Talker<FairyConvo3>(character, panels);
 		Host.Step(100);
 		Assert.False(player.frozen);
 		talk.actived = true;
@@ -261,23 +266,23 @@ public class ConversationTests : SceneTest
 		Assert.True(item.raising);
 	}
 
-	[Fact]
-	public void OctopusTalkStartsTheSpotlight()
+	[Theory, InlineData(1), InlineData(2)]
+	public void OctopusTalkStartsTheSpotlight(int panels)
 	{
 		var spot = Add<SpotlightControl>(Make("Spotlight2"));
 		var character = Character("Octo");
 		Add<CharPop>(character);
-		Talk(Talker<OctoConvo1>(character));
+		Talk(Talker<OctoConvo1>(character, panels));
 		Released();
 		Assert.True(spot.start);
 	}
 
-	[Fact]
-	public void SecondOctopusTalkNeedsTheFishAndLoadsTheNextLevel()
+	[Theory, InlineData(1), InlineData(2)]
+	public void SecondOctopusTalkNeedsTheFishAndLoadsTheNextLevel(int panels)
 	{
 		var character = Character("Octo");
 		Add<CharPop>(character);
-		var talk = Talker<OctoConvo2>(character);
+		var talk = Talker<OctoConvo2>(character, panels);
 		talk.next_level = "Boss";
 		Host.Step(100);
 		Assert.False(player.frozen);
@@ -314,8 +319,8 @@ public class ConversationTests : SceneTest
 		Assert.Null(PanelShown());
 	}
 
-	[Fact]
-	public void BeaverFightEndsInTheSlashTheSplitHalvesAndTheRaisedTrapdoor()
+	[Theory, InlineData(1), InlineData(2)]
+	public void BeaverFightEndsInTheSlashTheSplitHalvesAndTheRaisedTrapdoor(int panels)
 	{
 		var beaver = Character("Beaver");
 		Add<BeaverTrigger>(beaver);
@@ -328,7 +333,7 @@ public class ConversationTests : SceneTest
 		var raise = Add<RaiseTrapDoor>(hinge);
 		var handle = Add<Renderer>(Make("trapDoorHandle"));
 		var indicator = Add<ParticleEmitter>(Make("Indicator_End"), e => e.emit = false);
-		var talk = Talker<BeaverConvo3>(beaver);
+		var talk = Talker<BeaverConvo3>(beaver, panels);
 		Host.Step(50);
 		Assert.False(player.frozen);
 		talk.ending = true;
