@@ -37,8 +37,8 @@ public class FinalCameraScript : MonoBehaviour
 			// coroutine starts.
 			StartCoroutine(holdTheFinal());
 		} else if (almostFinalClose == true) {
-			// A new lerpUp starts every frame; once the height is reached, each one waits 3
-			// seconds and then advances.
+			// A new lerpUp starts every frame until the height is reached; the one that reaches
+			// it clears almostFinalClose before it waits 3 seconds, so only one advances.
 			StartCoroutine(lerpUp());
 		} else if (finalClose == true) {
 			closeDoor();
@@ -82,8 +82,8 @@ public class FinalCameraScript : MonoBehaviour
 			lerpedCurrent += lerpedAmount;
 		}
 		if (lerpedCurrent >= lerpedNeeded) {
-			yield return new WaitForSeconds (3);
 			almostFinalClose = false;
+			yield return new WaitForSeconds (3);
 			finalClose = true;
 		}
 	}
