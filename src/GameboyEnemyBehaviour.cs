@@ -47,10 +47,9 @@ public class GameboyEnemyBehaviour : MonoBehaviour
                 position = transform.position;
                 position.x = transform.position.x + movement_speed;
                 transform.position = position;
-                // Moving less than 0.02 in x since the last frame counts as blocked; this needs
-                // movement_speed well above 0.02 would undo, and at 0.01 the step itself is below
-                // it, so the test holds unless a collision moved the enemy.
-                if ( Mathf.Abs(transform.position.x - last_x) < 0.02f )
+                // Moving less than half a step in x since the last frame counts as blocked, which
+                // holds only when a collision held the enemy back.
+                if ( Mathf.Abs(transform.position.x - last_x) < movement_speed / 2 )
                 {
                     facing = 1;
                     scale = transform.localScale;
@@ -65,7 +64,7 @@ public class GameboyEnemyBehaviour : MonoBehaviour
                 position = transform.position;
                 position.x = transform.position.x - movement_speed;
                 transform.position = position;
-                if ( Mathf.Abs(transform.position.x - last_x) < 0.02f )
+                if ( Mathf.Abs(transform.position.x - last_x) < movement_speed / 2 )
                 {
                     facing = 0;
                     scale = transform.localScale;

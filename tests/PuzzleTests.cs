@@ -448,6 +448,11 @@ public class PuzzleTests : SceneTest
 		Assert.True(enemy);
 		Assert.True(Host.StepUntil(() => !enemy, 200));
 		Assert.Equal(4, Host.Objects.Count(g => g.name == "Enemy Burst(Clone)"));
+		// A moving enemy walks on at its own speed, facing the same way.
+		var walker = Add<GameboyEnemyBehaviour>(Make("Gameboy Enemy", null, 6, 0, 0), e => e.can_move = true);
+		Host.Step(10);
+		Assert.Equal(6.1f, walker.transform.position.x, 3);
+		Assert.Equal(0, walker.facing);
 		// Touching an enemy sends the character back to its respawn point.
 		game.SendMessage("OnCollisionEnter", new Collision(Make("Gameboy Enemy"), Vector3.zero));
 		Assert.Equal(game.respawn_point.position, game.transform.position);
