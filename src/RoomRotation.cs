@@ -119,7 +119,7 @@ public class RoomRotation : MonoBehaviour
             Transform targetPosition = ((TeleportToTarget)transform.GetComponent("TeleportToTarget")).targets[1];
             // Applies the change in this object's rotation since pastRotation to the second
             // target.
-            targetPosition.rotation *= pastRotation * Quaternion.Inverse(transform.rotation);
+            targetPosition.rotation *= transform.rotation * Quaternion.Inverse(pastRotation);
         }
     }
     

@@ -355,6 +355,10 @@ public class PuzzleTests : SceneTest
 		Assert.Equal(90, boxPosition.rotation.eulerAngles.z, 1);
 		Assert.Equal(90, inside.transform.rotation.eulerAngles.z, 1);
 		Assert.Equal(20, player.gravity);
+		// A sync hands the room's own turn since the last frame on to the inside.
+		room.transform.Rotate(0, 0, 10);
+		rotation.syncRotation();
+		Assert.Equal(100, inside.transform.rotation.eulerAngles.z, 1);
 	}
 
 	// The console box beside Bob and the game inside it, with what GameboyScript looks up.
