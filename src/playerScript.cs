@@ -1142,11 +1142,11 @@ public class playerScript : UnityEngine.MonoBehaviour
             {
                 this.animation.Play("backFlip");
                 this.animation["backFlip"].speed = 1.4F;
-                this._moveDirection = new UnityEngine.Vector3(0, 1, 0.5F);
+                this._moveDirection = new UnityEngine.Vector3(0, -1, 0.5F);
                 this._moveDirection = this._myTransform.TransformDirection(this._moveDirection
                         ).normalized;
-                // Multiplying by -4 turns the (0, 1, 0.5) direction into a backward and downward
-                // push. For example, the normalized local (0, 0.894, 0.447) becomes (0, -3.58,
+                // Multiplying by -4 turns the (0, -1, 0.5) direction into a backward and upward
+                // push. For example, the normalized local (0, -0.894, 0.447) becomes (0, 3.58,
                 // -1.79).
                 this._moveDirection *= -4;
                 this._moveDirection.y -= 2 * UnityEngine.Time.deltaTime;

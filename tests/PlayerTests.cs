@@ -38,6 +38,8 @@ public class PlayerTests : SceneTest
 		Host.Step(5);
 		Host.Press("ExitBoxOne");
 		Assert.True(Host.StepUntil(() => !player.frozen));
+		Host.Step();
+		Assert.True(Host.StepUntil(() => player.grounded));
 	}
 
 	void HoldAndRelease(string button, int frames)
@@ -276,6 +278,11 @@ public class PlayerTests : SceneTest
 		// Out on top of the box, colliding again with both boxes.
 		Assert.True(bob.transform.position.y > box.transform.position.y + 0.5f);
 		Assert.True(bob.animation.IsPlaying("backFlip"));
+		// The flip carries him up and back.
+		var top = bob.transform.position;
+		Host.Step(5);
+		Assert.True(bob.transform.position.y > top.y);
+		Assert.True(bob.transform.position.z < top.z);
 		Assert.True(Host.StepUntil(() => !player.frozen));
 		Assert.False(Host.Ignoring(bob.collider, box.collider));
 		Assert.False(Host.Ignoring(bob.collider, inner.collider));
