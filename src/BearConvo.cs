@@ -146,6 +146,7 @@ public void movePromptUp () {
 
                 //move the prompt backwards a little to apply the bounce
                 speechRotationObject.transform.Rotate(0,0, (float)(-rotationSpeed));
+                currentAngle += rotationSpeed;
             }
         }
 

@@ -151,6 +151,7 @@ public class BeastConvo : MonoBehaviour {
 
                     //move the prompt backwards a little to apply the bounce
                     speechRotationObject.transform.Rotate(0,0, (float)(-rotationSpeed));
+                    currentAngle += rotationSpeed;
                 }
             }
         }

@@ -115,6 +115,7 @@ public class BeaverConvo1 : MonoBehaviour
                 // e.g. 5.1 becomes -5.1, then 2.55, then -0.85.
                 rotationSpeed = rotationSpeed * (-1f / numBounces);
                 speechRotationObject.transform.Rotate(0f, 0f, (float)(-rotationSpeed));
+                currentAngle += rotationSpeed;
             }
         }
     }

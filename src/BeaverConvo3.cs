@@ -104,6 +104,7 @@ public class BeaverConvo3 : MonoBehaviour
                 // after toBounce reversals.
                 rotationSpeed = rotationSpeed * (-1f / numBounces);
                 speechRotationObject.transform.Rotate(0f, 0f, (float)(-rotationSpeed));
+                currentAngle += rotationSpeed;
             }
         }
     }

@@ -143,6 +143,7 @@ public class BunnyConvo2 : MonoBehaviour
                 // -1/2 of the next, -1/3, giving smaller rebounds.
                 rotationSpeed *= -1f / numBounces;
                 speechRotationObject.transform.Rotate(0f, 0f, ((float) -rotationSpeed));
+                currentAngle += rotationSpeed;
             }
         }
     }

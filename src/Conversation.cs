@@ -126,6 +126,7 @@ public class Conversation : MonoBehaviour
                 // bounce becomes -3.1, and a speed s on the second becomes -s/2.
                 rotationSpeed = rotationSpeed * (-1f / numBounces);
                 speechRotationObject.transform.Rotate(0, 0, (float)(-rotationSpeed));
+                currentAngle += rotationSpeed;
             }
         }
     }

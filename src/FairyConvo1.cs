@@ -145,6 +145,7 @@ public class FairyConvo1 : MonoBehaviour
 			// rebound.
 			rotationSpeed *= -1f / numBounces;
 			speechRotationObject.transform.Rotate(0, 0, (float)(-rotationSpeed));
+			currentAngle += rotationSpeed;
 		}
 	}
 

@@ -141,6 +141,7 @@ public class FairyConvo2 : MonoBehaviour
 			// rebounds shrink.
 			rotationSpeed *= -1f / numBounces;
 			speechRotationObject.transform.Rotate(0, 0, (float)(-rotationSpeed));
+			currentAngle += rotationSpeed;
 		}
 	}
 

@@ -113,6 +113,7 @@ public class FairyConvo3 : MonoBehaviour
                 // shrink each reversal further.
                 rotationSpeed *= -1f / numBounces;
                 speechRotationObject.transform.Rotate(0, 0, (float)(-rotationSpeed));
+                currentAngle += rotationSpeed;
             }
         }
     }

@@ -101,6 +101,7 @@ public class OctoConvo1 : MonoBehaviour
                 // 2 and 3 shrink it further.
                 rotationSpeed *= -1f / numBounces;
                 speechRotationObject.transform.Rotate(0, 0, (float)(-rotationSpeed));
+                currentAngle += rotationSpeed;
             }
         }
     }

@@ -120,6 +120,7 @@ public class OctoConvo2 : MonoBehaviour
                     // -5, bounce 2 gives 2.5 from a speed of -5.
                     this.rotationSpeed = this.rotationSpeed * (float)(-1f / this.numBounces);
                     this.speechRotationObject.transform.Rotate(0, 0, (float) (this.rotationSpeed * -1));
+                    this.currentAngle = (this.currentAngle + this.rotationSpeed);
                 }
             }
         }

@@ -91,6 +91,7 @@ public class RandomConvo : MonoBehaviour
                     this.numBounces++;
                     this.rotationSpeed = this.rotationSpeed * (float)(-1f / this.numBounces);
                     this.speechRotationObject.transform.Rotate(0, 0, (float) (this.rotationSpeed * -1));
+                    this.currentAngle = (this.currentAngle + this.rotationSpeed);
                 }
             }
         }
