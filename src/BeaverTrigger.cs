@@ -36,11 +36,11 @@ public class BeaverTrigger : MonoBehaviour
 		if (beaverSword.localPosition.x < positionNeeded.x) {
 			beaverSword.localPosition = (beaverSword.localPosition) + beaverSword.transform.right * (float)(-movementSpeed) / 15;
 		} else {
-			// Once in place, several coroutines started in the same frames may wait and set these
-			// flags; they only set the same values.
+			// Once in place, needToMove is cleared before the wait, so no more coroutines start and
+			// this one alone sets swordPositioned.
+			needToMove = false;
 			yield return new WaitForSeconds (2);
 			swordPositioned = true;
-			needToMove = false;
 		}
 	}
 	
