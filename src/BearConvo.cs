@@ -44,8 +44,7 @@ public int camDistance = 8;
 
 
 public void Awake () {
-    // This is the pivot every speech tile is parented to. movePromptDown later finds it by this
-    // exact name, so the name must stay unique in the scene.
+    // This is the pivot every speech tile is parented to.
     speechRotationObject = new GameObject("speechRotationObject_bear");
     // Without CharPop the prompt runs whenever Bob is close; with it, the prompt only runs while
     // CharPop.state is "up".
@@ -176,11 +175,11 @@ public void movePromptDown () {
             currentAngle = 0;
             hidePrompt = false;
             //destroy all prompt tiles
-            GameObject parent = GameObject.Find("speechRotationObject_bear");
+            GameObject parent = speechRotationObject;
             // Old tiles are removed before the next one is parented, so only one tile hangs on the
             // pivot.
             foreach (Transform child in parent.transform) {
-                Destroy(GameObject.Find(child.name));
+                Destroy(child.gameObject);
             }
             //if there are still more prompts to display
             if (numAdvances < targets.Length) {

@@ -41,8 +41,8 @@ public class BeastConvo : MonoBehaviour {
 //functions
     public void startConversation () {
 
-        // The pivot is created anew on each start under a fixed name, which movePromptDown later
-        // looks up and destroys.
+        // The pivot is created anew on each start under a fixed name, and movePromptDown later
+        // destroys it.
         speechRotationObject = new GameObject("speechRotationObject_beast");
 
         if (gameObject.transform.GetComponent<CharPop>() == null) {
@@ -178,7 +178,7 @@ public class BeastConvo : MonoBehaviour {
                 currentAngle = 0;
                 hidePrompt = false;
                 //destroy all prompt tiles
-                GameObject parent = GameObject.Find("speechRotationObject_beast");
+                GameObject parent = speechRotationObject;
                 // The whole pivot is destroyed, tiles included, so the next target and the next run
                 // each get a new one.
                 Destroy(parent);

@@ -157,9 +157,7 @@ public class BeaverConvo1 : MonoBehaviour
                         {
                             child = (Transform)RuntimeServices.Coerce(child, typeof(Transform));
                         }
-                        // Destroys by name lookup, so any other scene object sharing the prompt's
-                        // name could be the one found and removed.
-                        UnityEngine.Object.Destroy(GameObject.Find(((Transform)(child)).name));
+                        UnityEngine.Object.Destroy(((Transform)(child)).gameObject);
                         UnityRuntimeServices.Update(enumerator, ((Transform)(child)));
                     }
                 }

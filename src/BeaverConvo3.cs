@@ -141,9 +141,7 @@ public class BeaverConvo3 : MonoBehaviour
                         {
                             child = (Transform)RuntimeServices.Coerce(child, typeof(Transform));
                         }
-                        // Removal goes by name lookup, so a same-named object elsewhere may be hit
-                        // instead.
-                        UnityEngine.Object.Destroy(GameObject.Find(((Transform)(child)).name));
+                        UnityEngine.Object.Destroy(((Transform)(child)).gameObject);
                         UnityRuntimeServices.Update(enumerator, ((Transform)(child)));
                     }
                 }

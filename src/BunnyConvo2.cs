@@ -173,9 +173,7 @@ public class BunnyConvo2 : MonoBehaviour
                 while (enumerator.MoveNext())
                 {
                     Transform target = ((Transform) enumerator.Current);
-                    // Destroys by name via GameObject.Find, so a same-named object elsewhere in
-                    // the scene could be destroyed instead of this child.
-                    UnityEngine.Object.Destroy(GameObject.Find(target.name));
+                    UnityEngine.Object.Destroy(target.gameObject);
                     UnityRuntimeServices.Update(enumerator, target);
                 }
                 // More prompts remain: show the next one straight away and leave it swinging in

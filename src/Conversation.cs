@@ -154,7 +154,7 @@ public class Conversation : MonoBehaviour
                 hidePrompt=false;
 				foreach( Transform child in speechRotationObject.transform )
 				{
-					UnityEngine.Object.Destroy (GameObject.Find(child.name));
+					UnityEngine.Object.Destroy (child.gameObject);
 				}
 				
                 // The next panel starts its up swing right away; `nextPrompt` stays false until

@@ -175,9 +175,8 @@ public class FairyConvo1 : MonoBehaviour
 		while (children.MoveNext())
 		{
 			Transform child = (Transform)children.Current;
-			// Destroys by name lookup, so a prompt shares its name with the found object; each
-			// shown prompt is a child of the pivot.
-			UnityEngine.Object.Destroy(UnityEngine.GameObject.Find(((UnityEngine.Object)child).name));
+			// Each shown prompt is a child of the pivot.
+			UnityEngine.Object.Destroy(child.gameObject);
 			UnityRuntimeServices.Update(children, child);
 		}
 		// Every target except the last is shown directly; the last one is held back until after

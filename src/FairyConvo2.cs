@@ -169,9 +169,8 @@ public class FairyConvo2 : MonoBehaviour
 			while (enumerator0.MoveNext())
 			{
 				Transform child = (Transform)enumerator0.Current;
-				// Prompts are found by their child name and destroyed before the next one is
-				// spawned under the pivot.
-				UnityEngine.Object.Destroy(UnityEngine.GameObject.Find(((UnityEngine.Object)child).name));
+				// Prompts are destroyed before the next one is spawned under the pivot.
+				UnityEngine.Object.Destroy(child.gameObject);
 				UnityRuntimeServices.Update(enumerator0, child);
 			}
 			// Unlike FairyConvo1 every target, including the last, is shown here in turn.

@@ -152,9 +152,7 @@ public class FairyConvo3 : MonoBehaviour
                         current = RuntimeServices.Coerce(current, typeof(Transform));
                     }
                     Transform transform = (Transform)current;
-                    // Destroys by name through GameObject.Find, so it hits the first scene object
-                    // with that name.
-                    UnityEngine.Object.Destroy(GameObject.Find(((UnityEngine.Object)transform).name));
+                    UnityEngine.Object.Destroy(transform.gameObject);
                     UnityRuntimeServices.Update(enumerator, transform);
                 }
                 // numAdvances counts bubbles already shown, so it doubles as the index of the next

@@ -33,8 +33,6 @@ public class OctoConvo1 : MonoBehaviour
     public int camDistance = 8;
     public virtual void Awake()
     {
-        // Holds this exact name because movePromptDown looks the pivot up with GameObject.Find. A
-        // second instance would make that lookup ambiguous.
         speechRotationObject = new GameObject("speechRotationObject_bunny");
     }
     public virtual void Update()
@@ -125,9 +123,7 @@ public class OctoConvo1 : MonoBehaviour
                 rotationSpeed = minRotationSpeed;
                 currentAngle = 0.0;
                 hidePrompt = false;
-                // Found by name, not through the field; both are the same object only while the
-                // name stays unique.
-                GameObject gameObject = GameObject.Find("speechRotationObject_bunny");
+                GameObject gameObject = speechRotationObject;
                 IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(gameObject.transform);
                 while (enumerator.MoveNext())
                 {
@@ -137,9 +133,7 @@ public class OctoConvo1 : MonoBehaviour
                         current = RuntimeServices.Coerce(current, typeof(Transform));
                     }
                     Transform transform = (Transform)current;
-                    // Destroys by name lookup, so any other object sharing a child's name may be
-                    // removed instead.
-                    UnityEngine.Object.Destroy(GameObject.Find(((UnityEngine.Object)transform).name));
+                    UnityEngine.Object.Destroy(transform.gameObject);
                     UnityRuntimeServices.Update(enumerator, transform);
                 }
                 // numAdvances is both the count shown and the index of the next prompt.

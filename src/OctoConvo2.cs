@@ -153,12 +153,10 @@ public class OctoConvo2 : MonoBehaviour
                 this.rotationSpeed = this.minRotationSpeed;
                 this.currentAngle = 0;
                 this.hidePrompt = false;
-                GameObject rotationObject = GameObject.Find("speechRotationObject_bunny2");
+                GameObject rotationObject = this.speechRotationObject;
                 foreach (Transform child in rotationObject.transform)
                 {
-                    // Children are looked up again by name, so any other object in the scene with
-                    // the same name may be destroyed instead.
-                    Destroy(GameObject.Find(child.name));
+                    Destroy(child.gameObject);
                 }
                 // Shows the next bubble straight away; once every target has been shown, the
                 // conversation ends with a fade instead.

@@ -120,7 +120,7 @@ public class RandomConvo : MonoBehaviour
                 GameObject rotationObject = this.speechRotationObject;
                 foreach (Transform child in rotationObject.transform)
                 {
-                    Destroy(GameObject.Find(child.name));
+                    Destroy(child.gameObject);
                     // Set once the last bubble is removed: advanceConversation has put numAdvances
                     // back to 0 by then. The first swing down, with no bubble shown, does not end
                     // the talk.
