@@ -44,9 +44,9 @@ public class GameboyScript : MonoBehaviour
 		if (falling)
 		{
 			if (facing == 0)
-				transform.localScale = transform.localScale - new Vector3(-0.01f, 0.01f, 0.01f);
+				transform.localScale = transform.localScale - new Vector3(0.01f, 0.01f, 0.01f);
 			else
-  				transform.localScale = transform.localScale - new Vector3(0.01f, 0.01f, 0.01f);
+  				transform.localScale = transform.localScale - new Vector3(-0.01f, 0.01f, 0.01f);
 		}
 		else
 		{
