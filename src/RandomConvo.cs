@@ -144,14 +144,14 @@ public class RandomConvo : MonoBehaviour
     {
         if (((bool) (this.numAdvances <= this.targets.Length)) && (((bool) this.nextPrompt)))
         {
-            // The timer is never reset between bubbles, so after the first full second every later
-            // settled bubble advances at once.
+            // The timer restarts with each swing down, so every settled bubble stays a full second.
             this.timerCurrent += Time.deltaTime;
             if ((this.timerCurrent >= this.timerMax) || (this.numAdvances == 0))
             {
                 if ((this.numAdvances != 0))
                 {
                     this.hidePrompt = true;
+                    this.timerCurrent = 0;
                 }
                 else
                 {
