@@ -19,6 +19,7 @@ public class StabScript : MonoBehaviour
 	int currentPhase = 0;
 	double randomNum;
 	bool randomized;
+	bool holding;
 
 	public void Update()
 	{
@@ -29,7 +30,7 @@ public class StabScript : MonoBehaviour
 		else if(currentPhase == 1)
 		{
 			// A new coroutine starts each frame while in phase 1, so the move runs once per frame;
-			// at full depth several 1.5 second waits can be in progress at once.
+			// at full depth only one 1.5 second wait is in progress at a time.
 			StartCoroutine(phaseOneMovement());
 		}
 		else
@@ -71,9 +72,11 @@ public class StabScript : MonoBehaviour
 			transform.position += transform.up * (float)(-currentMov);
 			currentPosition += currentMov;
 		}
-		if (currentPosition >= maxPosition)
+		if (currentPosition >= maxPosition && !holding)
 		{
+			holding = true;
 			yield return new WaitForSeconds(1.5f);
+			holding = false;
 			// Retreat is a fixed 0.1 per frame, so going back from 12 takes about 120 frames.
 			currentMov = retreatMov;
 			currentPhase = 2;
