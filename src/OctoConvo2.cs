@@ -210,8 +210,8 @@ public class OctoConvo2 : MonoBehaviour
                 }
                 this.stopRotation = false;
                 this.nextPrompt = false;
-                // With no bubbles at all the swing down starts at once; after the last bubble is out,
-                // the next press starts its swing down, which ends the conversation.
+                // With no bubbles at all the swing down starts at once; after the last bubble is
+                // out, the next press starts its swing down, which ends the conversation.
                 if ((this.targets.Length == 0))
                 {
                     this.hidePrompt = true;
